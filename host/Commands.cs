@@ -1,0 +1,192 @@
+// The typed commands that stand for touch input, NGUI's camera, the physics engine and the FSM graphs.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
+
+public static class Commands
+{
+	public static void RunAll(TextReader input)
+	{
+		string line;
+		while (!Engine.quit && (line = input.ReadLine()) != null)
+		{
+			if (!Run(line))
+				break;
+		}
+	}
+
+	// Runs one command; false once the run should end.
+	public static bool Run(string line)
+	{
+		string[] words = line.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+		if (words.Length == 0 || words[0].StartsWith("#"))
+			return true;
+		Console.WriteLine("> " + line.Trim());
+		switch (words[0])
+		{
+			case "quit":
+				return false;
+			case "wait":
+				Engine.Run(ParseFloat(words[1]));
+				break;
+			case "show":
+				Console.Write(Show());
+				break;
+			case "click":
+				Click(Find(words[1]));
+				Engine.Step();
+				break;
+			case "set":
+				Set(Find(words[1]), words[2]);
+				Engine.Step();
+				break;
+			case "call":
+				Call(words[1], words.Skip(2).ToArray());
+				Engine.Step();
+				break;
+			case "send":
+				Send(Find(words[1]), words[2], words.Length > 3 ? words[3] : null);
+				Engine.Step();
+				break;
+			case "drag":
+				Drag(Find(words[1]), words.Length > 2 ? Find(words[2]) : null);
+				Engine.Step();
+				break;
+			default:
+				Debug.LogError("Unknown command: " + words[0]);
+				break;
+		}
+		return !Engine.quit;
+	}
+
+	public static GameObject Find(string name)
+	{
+		GameObject go = Engine.FindObject(name);
+		if (go == null)
+			throw new ArgumentException("No object named " + name);
+		return go;
+	}
+
+	// An NGUI click: the OnClick message and the button's handler.
+	public static void Click(GameObject go)
+	{
+		UIButton button = go.GetComponent<UIButton>();
+		if (button != null && button.onClick != null)
+			button.onClick();
+		Send(go, "OnClick", null);
+	}
+
+	// A slider or toggle moved by the finger.
+	public static void Set(GameObject go, string value)
+	{
+		UISlider slider = go.GetComponent<UISlider>();
+		if (slider != null)
+			slider.value = ParseFloat(value);
+		UIToggle toggle = go.GetComponent<UIToggle>();
+		if (toggle != null)
+			toggle.value = value == "on" || value == "true";
+	}
+
+	// What a button or an FSM action calls: OBJECT.Component.Method with its arguments.
+	public static object Call(string target, string[] args)
+	{
+		int last = target.LastIndexOf('.');
+		int mid = target.LastIndexOf('.', last - 1);
+		Component component = Find(target.Substring(0, mid)).GetComponents<Component>()
+			.First(c => c.GetType().Name == target.Substring(mid + 1, last - mid - 1));
+		MethodInfo method = component.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+			.First(m => m.Name == target.Substring(last + 1) && m.GetParameters().Length == args.Length);
+		ParameterInfo[] parameters = method.GetParameters();
+		object[] values = new object[args.Length];
+		for (int i = 0; i < args.Length; i++)
+			values[i] = Convert(args[i], parameters[i].ParameterType);
+		return method.Invoke(component, values);
+	}
+
+	// A message sent as the engine, NGUI's camera or the physics engine would send it.
+	public static void Send(GameObject go, string message, string arg)
+	{
+		foreach (Component component in go.GetComponents<Component>())
+		{
+			MethodInfo method = component.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+				.Where(m => m.Name == message && m.GetParameters().Length <= 1)
+				.OrderByDescending(m => m.GetParameters().Length == (arg == null ? 0 : 1))
+				.FirstOrDefault();
+			if (method == null)
+				continue;
+			ParameterInfo[] parameters = method.GetParameters();
+			object[] values = parameters.Length == 0 ? new object[0] : new object[] { Convert(arg, parameters[0].ParameterType) };
+			method.Invoke(component, values);
+		}
+	}
+
+	// A drag as NGUI's camera reports it: press on the first object, drag, drop on the second (or on
+	// nothing), release.
+	public static void Drag(GameObject from, GameObject to)
+	{
+		Send(from, "OnPress", "true");
+		Send(from, "OnDrag", null);
+		UICamera.lastHit = new RaycastHit { collider = to != null ? to.GetComponent<Collider>() : null };
+		if (to != null)
+			Send(to, "OnDrop", from.name);
+		Send(from, "OnPress", "false");
+	}
+
+	static object Convert(string arg, Type type)
+	{
+		if (type == typeof(string))
+			return arg;
+		if (type == typeof(int))
+			return int.Parse(arg, CultureInfo.InvariantCulture);
+		if (type == typeof(float))
+			return ParseFloat(arg);
+		if (type == typeof(bool))
+			return arg == "true" || arg == "on";
+		if (type == typeof(Vector2))
+			return Vector2.zero;
+		if (type == typeof(GameObject))
+			return arg == null ? null : Find(arg);
+		if (type == typeof(Collision))
+			return new Collision(Find(arg).GetComponent<Collider>());
+		if (typeof(Component).IsAssignableFrom(type))
+			return arg == null ? null : Find(arg).GetComponent(type);
+		if (type.IsEnum)
+			return Enum.Parse(type, arg);
+		return null;
+	}
+
+	static float ParseFloat(string s)
+	{
+		return float.Parse(s, CultureInfo.InvariantCulture);
+	}
+
+	// What the screen shows: the loaded scene's visible labels, slider and toggle values and
+	// active buttons.
+	public static string Show()
+	{
+		StringBuilder sb = new StringBuilder();
+		sb.AppendLine("scene " + Application.loadedLevelName);
+		foreach (GameObject go in Engine.SceneObjects)
+		{
+			if (!go.activeInHierarchy)
+				continue;
+			UILabel label = go.GetComponent<UILabel>();
+			if (label != null && !string.IsNullOrEmpty(label.text))
+				sb.AppendLine("label " + go.name + ": " + label.text.Replace("\n", " | "));
+			UISlider slider = go.GetComponent<UISlider>();
+			if (slider != null)
+				sb.AppendLine("slider " + go.name + ": " + slider.value.ToString(CultureInfo.InvariantCulture));
+			UIToggle toggle = go.GetComponent<UIToggle>();
+			if (toggle != null)
+				sb.AppendLine("toggle " + go.name + ": " + (toggle.value ? "on" : "off"));
+			if (go.GetComponent<UIButton>() != null)
+				sb.AppendLine("button " + go.name);
+		}
+		return sb.ToString();
+	}
+}

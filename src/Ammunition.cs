@@ -1,0 +1,6 @@
+// Base of the game's ammunition components (Shell derives from it and adds nothing).
+using UnityEngine;
+
+public class Ammunition : MonoBehaviour
+{
+}

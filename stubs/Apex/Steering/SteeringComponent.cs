@@ -1,0 +1,21 @@
+// Stand-in for Apex's SteeringComponent: a steering behaviour that proposes a movement vector for its unit.
+using UnityEngine;
+
+namespace Apex.Steering
+{
+	public abstract class SteeringComponent : MonoBehaviour
+	{
+		public Vector3 position
+		{
+			get { return transform.position; }
+		}
+
+		protected abstract Vector3 GetMovementVector(Vector3 currentVelocity);
+
+		/// <summary>For the host, as Apex's steerable unit would ask: the movement this behaviour wants.</summary>
+		public Vector3 GetMovement(Vector3 currentVelocity)
+		{
+			return GetMovementVector(currentVelocity);
+		}
+	}
+}
