@@ -75,6 +75,12 @@ public static class Commands
 	// An NGUI click: the OnClick message and the button's handler.
 	public static void Click(GameObject go)
 	{
+		// NGUI's camera only hits what is shown.
+		if (!go.activeInHierarchy)
+		{
+			Debug.LogWarning("click: " + go.name + " is hidden");
+			return;
+		}
 		UIButton button = go.GetComponent<UIButton>();
 		if (button != null && button.onClick != null)
 			button.onClick();
@@ -175,17 +181,21 @@ public static class Commands
 		{
 			if (!go.activeInHierarchy)
 				continue;
+			// A name several objects share is shown with its parent's, as `click` takes it: "9x19mm/buyButton".
+			string name = go.name;
+			if (go.transform.parent != null && Engine.SceneObjects.Count(o => o.name == go.name) > 1)
+				name = go.transform.parent.name + "/" + name;
 			UILabel label = go.GetComponent<UILabel>();
 			if (label != null && !string.IsNullOrEmpty(label.text))
-				sb.AppendLine("label " + go.name + ": " + label.text.Replace("\n", " | "));
+				sb.AppendLine("label " + name + ": " + label.text.Replace("\n", " | "));
 			UISlider slider = go.GetComponent<UISlider>();
 			if (slider != null)
-				sb.AppendLine("slider " + go.name + ": " + slider.value.ToString(CultureInfo.InvariantCulture));
+				sb.AppendLine("slider " + name + ": " + slider.value.ToString(CultureInfo.InvariantCulture));
 			UIToggle toggle = go.GetComponent<UIToggle>();
 			if (toggle != null)
-				sb.AppendLine("toggle " + go.name + ": " + (toggle.value ? "on" : "off"));
+				sb.AppendLine("toggle " + name + ": " + (toggle.value ? "on" : "off"));
 			if (go.GetComponent<UIButton>() != null)
-				sb.AppendLine("button " + go.name);
+				sb.AppendLine("button " + name);
 		}
 		return sb.ToString();
 	}

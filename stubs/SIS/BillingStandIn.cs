@@ -14,9 +14,10 @@ namespace SIS
 			return paid;
 		}
 
-		public static void RestoreTransactions()
+		public static bool RestoreTransactions()
 		{
-			Debug.Log("Billing: restore transactions");
+			Debug.Log("Billing: restore transactions" + (paid ? ": paid" : ": payment not completed"));
+			return paid;
 		}
 	}
 }

@@ -146,10 +146,14 @@ namespace SIS
 				purchaseSucceededEvent(id);
 		}
 
-		// The billing store holds no purchases of its own, so the game's "restore" handling checks the profile.
+		// Restore asks the billing stand-in too; only when it answers paid does the game's "restore" handling check the profile.
 		public static void RestoreTransactions()
 		{
-			BillingStandIn.RestoreTransactions();
+			if (!BillingStandIn.RestoreTransactions())
+			{
+				Fail("Restore failed: payment not completed.");
+				return;
+			}
 			if (purchaseSucceededEvent != null)
 				purchaseSucceededEvent("restore");
 		}
