@@ -64,9 +64,13 @@ public static class Commands
 		return !Engine.quit;
 	}
 
+	// NAME#N is the N-th live object of that name (clones share their prefab's name).
 	public static GameObject Find(string name)
 	{
-		GameObject go = Engine.FindObject(name);
+		int hash = name.LastIndexOf('#');
+		GameObject go = hash > 0
+			? Engine.SceneObjects.Where(o => o.name == name.Substring(0, hash)).ElementAtOrDefault(int.Parse(name.Substring(hash + 1)))
+			: Engine.FindObject(name);
 		if (go == null)
 			throw new ArgumentException("No object named " + name);
 		return go;
@@ -125,16 +129,16 @@ public static class Commands
 		}
 	}
 
-	// A drag as NGUI's camera reports it: press on the first object, drag, drop on the second (or on
-	// nothing), release.
+	// A drag as NGUI's camera reports it: press on the first object, drag, release over the second
+	// (or over nothing), then the drop on it.
 	public static void Drag(GameObject from, GameObject to)
 	{
 		Send(from, "OnPress", "true");
 		Send(from, "OnDrag", null);
 		UICamera.lastHit = new RaycastHit { collider = to != null ? to.GetComponent<Collider>() : null };
-		if (to != null)
-			Send(to, "OnDrop", from.name);
 		Send(from, "OnPress", "false");
+		if (to != null)
+			Engine.Send(to, "OnDrop", from);
 	}
 
 	static object Convert(string arg, Type type)

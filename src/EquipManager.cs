@@ -91,10 +91,8 @@ public class EquipManager : MonoBehaviour
 		// UI update
 		if (spriteMedkit != null) {
 			// get the ammo itemId for 'Medkit', then check inventory to see if there are any left
-			int itemIdForMedkitSpritePlaceholder = ProductManifest.instance.GetAmmoItemIdOfWeaponProdId("Medkit");
+			int itemIdForMedkitSpritePlaceholder = ProductManifest.instance.GetAmmoItemIdOfAmmoProdId("Medkit");
 			
-			// The lookup goes by weapon product id here, while the grenade below goes by ammo
-			// product id.
 			int medkitCountPlaceholder = DBManager.GetAmmoData(itemIdForMedkitSpritePlaceholder.ToString()).AsInt;
 			
 			// set the medkit sprite

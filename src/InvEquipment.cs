@@ -49,6 +49,10 @@ public class InvEquipment : MonoBehaviour
 				point.Attach(baseItem != null ? baseItem.attachment : null);
 			}
 		}
+		// Show it on the loadout's player; an emptied slot hides the gear on its attach point.
+		if (EquipManager.instance != null) {
+			EquipManager.instance.ActivateEquippable(slot, baseItem != null ? baseItem.itemId : 0);
+		}
 		return previous;
 	}
 
