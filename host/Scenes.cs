@@ -105,6 +105,18 @@ public static partial class Scenes
 		menu.buttonQuickMission = Button("ButtonQuickMission", menu.LoadQuickMission, root);
 		Button("ButtonRate", menu.RateGame, root);
 		menu.buttonExit = Button("ButtonExit", menu.Exit, root);
+		SoundManager.Register("GlassHitScroll6", new AudioClip("GlassHitScroll6", 0.5f));
+		SoundManager.Register("exampleSoundVolume", new AudioClip("exampleSoundVolume", 1f));
+
+		// The roots GameManager picks from by game name; only the matching one is switched on.
+		GameObject[] gameRoots = { Obj("unit_test"), Obj("tactical") };
+		foreach (GameObject gameRoot in gameRoots)
+			gameRoot.SetActive(false);
+		Add<GameManager>(Obj("GameManager")).gameRoots = gameRoots;
+
+		FPSCounterBasic fps = Add<FPSCounterBasic>(Obj("FPSCounter"));
+		fps.labelFPS = Label("LabelFPS", fps.gameObject);
+		fps.labelMemory = Label("LabelMemory", fps.gameObject);
 
 		PlayerRig();
 	}
