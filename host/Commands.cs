@@ -53,6 +53,10 @@ public static class Commands
 				Send(Find(words[1]), words[2], words.Length > 3 ? words[3] : null);
 				Engine.Step();
 				break;
+			case "load":
+				Application.LoadLevel(words[1]);
+				Engine.Step();
+				break;
 			case "drag":
 				Drag(Find(words[1]), words.Length > 2 ? Find(words[2]) : null);
 				Engine.Step();

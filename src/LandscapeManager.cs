@@ -38,7 +38,7 @@ public class LandscapeManager : MonoBehaviour {
 			string skySkin;
 			int skipProbability = 0;
 
-			if(MissionManager.instance.GetSavedTerrainType () == TerrainType.Base){
+			if(MissionManager.instance.GetSavedTerrainType () == TerrainType.Base || MissionManager.instance.GetSavedTerrainType () == TerrainType.TrainingCamp){
 
 				if (baseScenery != null){
 

@@ -98,7 +98,7 @@ public class SceneManager : MonoBehaviour
 		}
 		
 		// Only the generator matching the saved terrain is activated and used.
-		if(MissionManager.instance.GetSavedTerrainType() == TerrainType.Base) {
+		if(MissionManager.instance.GetSavedTerrainType() == TerrainType.Base || MissionManager.instance.GetSavedTerrainType() == TerrainType.TrainingCamp) {
 			generatorBase.gameObject.SetActive(true);	
 			generator = generatorBase;
 		} else if (MissionManager.instance.GetSavedTerrainType() == TerrainType.Village) {

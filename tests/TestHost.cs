@@ -34,4 +34,18 @@ public static class TestHost
 	{
 		return (string)SIS.DBManager.GetPlayerData(key);
 	}
+
+	// Writes the mission into the profile as accepting one does, then loads SceneMaster as the
+	// mission loader does, and runs until the map is generated.
+	public static void LoadMission(MissionType type, TerrainType terrain, Resistance resistance, int duration = 300)
+	{
+		SIS.DBManager.SetPlayerData("MissionType", new SimpleJSON.JSONData((int)type));
+		SIS.DBManager.SetPlayerData("Terrain", new SimpleJSON.JSONData((int)terrain));
+		SIS.DBManager.SetPlayerData("Resistance", new SimpleJSON.JSONData((int)resistance));
+		SIS.DBManager.SetPlayerData("MissionDuration", new SimpleJSON.JSONData(duration));
+		SingletonClearer.ClearSingletons();
+		Application.LoadLevel("SceneMaster");
+		RunTo("SceneMaster");
+		Engine.Step();
+	}
 }

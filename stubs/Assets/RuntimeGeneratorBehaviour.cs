@@ -16,7 +16,7 @@ public class RuntimeGeneratorBehaviour : MonoBehaviour
 	{
 		placedEntrance = Place(entrance, entrancePosition);
 		placedExit = Place(exit, exitPosition);
-		Debug.Log("RuntimeGenerator: map generated, entrance " + placedEntrance + " at " + entrancePosition + ", exit " + placedExit + " at " + exitPosition);
+		Debug.Log("RuntimeGenerator " + name + ": map generated, entrance " + placedEntrance + " at " + entrancePosition + ", exit " + placedExit + " at " + exitPosition);
 		StartCoroutine(CoFinish());
 	}
 
