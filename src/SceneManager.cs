@@ -207,6 +207,7 @@ public class SceneManager : MonoBehaviour
 			}	
 		}else{
 			StopCoroutine("CoDelayedErase");
+			isRunning_CoDelayedErase = false;
 		}		
  	}
 	

@@ -137,5 +137,10 @@ public class SceneMasterTests
 		scene.DisplayMessage("kept", 0f);
 		Engine.Run(2f);
 		Assert.Equal("kept", Label("LabelGameMessage"));
+
+		// A timed message after a kept one clears again.
+		scene.DisplayMessage("fourth", 1f);
+		Engine.Run(1.2f);
+		Assert.Equal("", Label("LabelGameMessage"));
 	}
 }
