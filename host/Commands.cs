@@ -49,6 +49,9 @@ public static class Commands
 				Call(words[1], words.Skip(2).ToArray());
 				Engine.Step();
 				break;
+			case "get":
+				Console.WriteLine(words[1] + " = " + (Get(words[1]) ?? "null"));
+				break;
 			case "send":
 				Send(Find(words[1]), words[2], words.Length > 3 ? words[3] : null);
 				Engine.Step();
@@ -122,6 +125,23 @@ public static class Commands
 		return method.Invoke(component, values);
 	}
 
+	// A value as the inspector shows it: OBJECT.Component.member[.member...], fields and properties, private too.
+	public static object Get(string path)
+	{
+		string[] parts = path.Split('.');
+		object value = Find(parts[0]).GetComponents<Component>().First(c => c.GetType().Name == parts[1]);
+		for (int i = 2; i < parts.Length && value != null; i++)
+		{
+			MemberInfo member = null;
+			for (Type t = value.GetType(); member == null && t != null; t = t.BaseType)
+				member = t.GetMember(parts[i], MemberTypes.Field | MemberTypes.Property, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).FirstOrDefault();
+			if (member == null)
+				throw new ArgumentException("No member " + parts[i] + " on " + value.GetType().Name);
+			value = member is FieldInfo field ? field.GetValue(value) : ((PropertyInfo)member).GetValue(value);
+		}
+		return value;
+	}
+
 	// A message sent as the engine, NGUI's camera or the physics engine would send it.
 	public static void Send(GameObject go, string message, string arg)
 	{
@@ -163,6 +183,11 @@ public static class Commands
 			return arg == "true" || arg == "on";
 		if (type == typeof(Vector2))
 			return Vector2.zero;
+		if (type == typeof(Vector3))
+		{
+			float[] xyz = arg.Split(',').Select(ParseFloat).ToArray();
+			return new Vector3(xyz[0], xyz[1], xyz[2]);
+		}
 		if (type == typeof(GameObject))
 			return arg == null ? null : Find(arg);
 		if (type == typeof(Collision))

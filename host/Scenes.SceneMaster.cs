@@ -283,7 +283,6 @@ public static partial class Scenes
 	static Enemy MissionEnemy(string name, Vector3 position, bool isBoss, GameObject blood, Material black)
 	{
 		GameObject go = Obj(name, null, "Enemy");
-		go.transform.position = position;
 		Enemy enemy = Add<Enemy>(go);
 		enemy.isBoss = isBoss;
 		enemy.bloodSplatter = blood;
@@ -305,6 +304,9 @@ public static partial class Scenes
 			enemy.ProcessKilled(rifle);
 			enemy.enemyAIFSM.Finish();
 		});
+		EnemyNavigation(enemy);
+		// Placed once its parts are made (a child keeps its world position when parented).
+		go.transform.position = position;
 		return enemy;
 	}
 
@@ -340,7 +342,8 @@ public static partial class Scenes
 			Rocket r = Add<Rocket>(Obj("Rocket" + i, rockets));
 			r.rocketFSM = Add<PlayMakerFSM>(r.gameObject);
 			r.explosionPrefab = explosion;
-			Add<Rigidbody>(r.gameObject);
+			// Flies straight; the top-down game turns gravity on.
+			Add<Rigidbody>(r.gameObject).useGravity = false;
 		}
 	}
 }

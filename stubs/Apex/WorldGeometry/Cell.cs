@@ -24,7 +24,7 @@ namespace Apex.WorldGeometry
 
 		public int z { get; private set; }
 
-		/// <summary>False once the host has blocked the cell (Grid.Block / Grid.SetBlocked).</summary>
+		/// <summary>False once the host has blocked the cell (GridComponent.Block).</summary>
 		public bool walkable { get; internal set; }
 
 		/// <summary>Cells carry no attributes here, so only the blocked flag decides, whatever the mask.</summary>

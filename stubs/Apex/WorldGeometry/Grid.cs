@@ -36,20 +36,10 @@ namespace Apex.WorldGeometry
 
 		public float cellSize { get; private set; }
 
-		/// <summary>For the host: marks cell (x, z) as not walkable.</summary>
+		/// <summary>Marks cell (x, z) as not walkable (the host does, through GridComponent.Block).</summary>
 		public void Block(int x, int z)
 		{
 			_cells[x, z].walkable = false;
-		}
-
-		/// <summary>For the host: marks the cell under the position as not walkable (nothing if off the grid).</summary>
-		public void SetBlocked(Vector3 position)
-		{
-			var cell = GetCell(position);
-			if (cell != null)
-			{
-				cell.walkable = false;
-			}
 		}
 
 		public Cell GetCell(Vector3 position)

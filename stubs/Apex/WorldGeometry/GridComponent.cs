@@ -40,6 +40,20 @@ namespace Apex.WorldGeometry
 			}
 		}
 
+		/// <summary>For the host: blocks every cell from the one under (x1, z1) to the one under (x2, z2), a wall or a building.</summary>
+		public void Block(float x1, float z1, float x2, float z2)
+		{
+			var from = grid.GetCell(new Vector3(Mathf.Min(x1, x2), 0f, Mathf.Min(z1, z2)));
+			var to = grid.GetCell(new Vector3(Mathf.Max(x1, x2), 0f, Mathf.Max(z1, z2)));
+			for (int x = from.x; x <= to.x; x++)
+			{
+				for (int z = from.z; z <= to.z; z++)
+				{
+					_grid.Block(x, z);
+				}
+			}
+		}
+
 		private void OnDestroy()
 		{
 			_components.Remove(this);
