@@ -50,7 +50,12 @@ public static class Commands
 				Engine.Step();
 				break;
 			case "send":
-				Send(Find(words[1]), words[2], words.Length > 3 ? words[3] : null);
+				// The physics engine and NGUI's camera only reach what is shown.
+				GameObject receiver = Find(words[1]);
+				if (!receiver.activeInHierarchy)
+					Debug.LogWarning("send: " + receiver.name + " is hidden");
+				else
+					Send(receiver, words[2], words.Length > 3 ? words[3] : null);
 				Engine.Step();
 				break;
 			case "load":
@@ -163,6 +168,11 @@ public static class Commands
 			return arg == "true" || arg == "on";
 		if (type == typeof(Vector2))
 			return Vector2.zero;
+		if (type == typeof(Vector3))
+		{
+			string[] xyz = arg.Split(',');
+			return new Vector3(ParseFloat(xyz[0]), ParseFloat(xyz[1]), ParseFloat(xyz[2]));
+		}
 		if (type == typeof(GameObject))
 			return arg == null ? null : Find(arg);
 		if (type == typeof(Collision))

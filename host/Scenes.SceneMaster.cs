@@ -63,6 +63,7 @@ public static partial class Scenes
 		hostage.transform.position = new Vector3(30, 0, 0);
 		Add<VIP>(hostage).character = Obj("Character", hostage);
 		scene.hostage = hostage;
+		MissionTargets(scene);
 
 		// Objectives that SceneManager switches on for their mission type.
 		scene.eliminationObjective = Add<EliminationObjective>(Obj("EliminationObjective"));
@@ -114,6 +115,7 @@ public static partial class Scenes
 		objective.destroyedFX = Obj("DestroyedFX", destroy);
 		objective.destroyedFX.SetActive(false);
 		objective.AIFSM = Add<PlayMakerFSM>(destroy);
+		Add<FsmGraph>(destroy).attach = copy => copy.GetComponent<PlayMakerFSM>().On("toDestroy", copy.GetComponent<DestroyObjective>().Destroy);
 		Add<BoxCollider>(destroy);
 		Engine.MakePrefab(destroy);
 		Engine.RegisterResource("Prefabs/Quest/Destroy", destroy);

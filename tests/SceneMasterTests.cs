@@ -28,7 +28,7 @@ public class SceneMasterTests
 	public void StartBuildsTheTerrainsMapPrepsAndCapsTheEnemiesAndRunsTheTimer(TerrainType terrain, string generator, string scenery, Resistance resistance, int regulars, float hitPoints)
 	{
 		StartToMenu(reputation: 20);
-		TestHost.LoadMission(MissionType.Elimination, terrain, resistance);
+		TestHost.LoadMission(MissionType.Assassination, terrain, resistance);
 
 		foreach (string name in new[] { "GeneratorBase", "GeneratorVillage", "GeneratorIsland" })
 			Assert.Equal(name == generator, Engine.FindObject(name).activeSelf);
@@ -36,7 +36,7 @@ public class SceneMasterTests
 			Assert.Equal(name == scenery, Engine.FindObject(name).activeSelf);
 		Assert.Equal(terrain == TerrainType.Island, Engine.FindObject("DeathTrigger").activeSelf);
 		Assert.Equal(InfilManager.instance.GetStartingInfiltrationPoint().transform.position, Player.instance.transform.position);
-		Assert.Equal("elim", Label("LabelMissionType"));
+		Assert.Equal("asa", Label("LabelMissionType"));
 
 		Enemy[] active = EnemiesManager.instance.GetEnemiesList().Where(e => e.gameObject.activeSelf).ToArray();
 		Assert.Equal(19, EnemiesManager.instance.GetEnemiesList().Count);
@@ -74,8 +74,8 @@ public class SceneMasterTests
 		Assert.Equal(0, DBManager.GetPlayerData("NumFailedMissions").AsInt);
 		Assert.Equal(5, DBManager.GetPlayerData("PlayerReputation").AsInt);
 		Assert.Equal(1500, DBManager.GetFunds("cash"));
-		Assert.Equal(9, DBManager.GetPlayerData("LastKills").AsInt);
-		Assert.Equal(9, DBManager.GetPlayerData("CareerKills").AsInt);
+		Assert.Equal(8, DBManager.GetPlayerData("LastKills").AsInt);
+		Assert.Equal(8, DBManager.GetPlayerData("CareerKills").AsInt);
 		// The sidearm's full magazine went back into the ammo inventory.
 		Assert.Equal(150, DBManager.GetAmmoData("99000").AsInt);
 		Assert.Equal("AK47", (string)DBManager.GetInventoryData("2100"));

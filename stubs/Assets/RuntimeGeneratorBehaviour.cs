@@ -20,7 +20,7 @@ public class RuntimeGeneratorBehaviour : MonoBehaviour
 		StartCoroutine(CoFinish());
 	}
 
-	// A scene object is moved there; a prefab gets an instance there.
+	// A scene object is moved there and shown; a prefab gets an instance there.
 	GameObject Place(GameObject go, Vector3 position)
 	{
 		if (go == null)
@@ -30,6 +30,7 @@ public class RuntimeGeneratorBehaviour : MonoBehaviour
 			if (sceneObject == go)
 			{
 				go.transform.position = position;
+				go.SetActive(true);
 				return go;
 			}
 		}
