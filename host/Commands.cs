@@ -53,7 +53,12 @@ public static class Commands
 				Console.WriteLine(words[1] + " = " + (Get(words[1]) ?? "null"));
 				break;
 			case "send":
-				Send(Find(words[1]), words[2], words.Length > 3 ? words[3] : null);
+				// The physics engine and NGUI's camera only reach what is shown.
+				GameObject receiver = Find(words[1]);
+				if (!receiver.activeInHierarchy)
+					Debug.LogWarning("send: " + receiver.name + " is hidden");
+				else
+					Send(receiver, words[2], words.Length > 3 ? words[3] : null);
 				Engine.Step();
 				break;
 			case "load":
