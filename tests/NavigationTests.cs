@@ -141,12 +141,14 @@ public class NavigationTests
 	}
 
 	[Theory]
-	[InlineData(MissionType.Elimination, false)]
+	[InlineData(MissionType.Assassination, false)]
 	[InlineData(MissionType.Defense, true)]
 	public void TeltaVexAIFeedsTheNextNodeAndStopsOnDeathExceptInDefense(MissionType type, bool running)
 	{
 		StartMission(type);
-		Enemy boss = EnemiesManager.instance.GetEnemiesList().First(e => e.IsBoss());
+		// Only an Assassination places the boss; here it stands in the Defense map too.
+		Enemy boss = SceneManager.instance.boss.GetComponent<Enemy>();
+		boss.gameObject.SetActive(true);
 		TeltaVexAI ai = boss.GetCharacter().GetComponent<TeltaVexAI>();
 
 		Engine.Run(1f);

@@ -160,7 +160,9 @@ public class ObjectivesTests : IDisposable
 		Enemy reserve = EnemiesManager.instance.GetEnemiesList()[8];
 		Engine.Run(start + 59.5f - Time.time);
 		Assert.False(reserve.gameObject.activeSelf);
-		Engine.Run(1f);
+		// Seen in the frame it comes back, before its graph walks it off.
+		for (int i = 0; i < 100 && !reserve.gameObject.activeSelf; i++)
+			Engine.Step();
 		Assert.True(reserve.gameObject.activeSelf);
 		Assert.Contains(GameObject.FindGameObjectsWithTag("spawnPointEnemy"), s => s.transform.position == reserve.GetCharacter().transform.position);
 		Engine.Run(start + 90f - Time.time);
