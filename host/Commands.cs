@@ -179,7 +179,7 @@ public static class Commands
 		return float.Parse(s, CultureInfo.InvariantCulture);
 	}
 
-	// What the screen shows: the loaded scene's visible labels, slider and toggle values and
+	// What the screen shows: the loaded scene's visible labels, slider and toggle values, sprites and
 	// active buttons.
 	public static string Show()
 	{
@@ -202,6 +202,9 @@ public static class Commands
 			UIToggle toggle = go.GetComponent<UIToggle>();
 			if (toggle != null)
 				sb.AppendLine("toggle " + name + ": " + (toggle.value ? "on" : "off"));
+			UISprite sprite = go.GetComponent<UISprite>();
+			if (sprite != null && !string.IsNullOrEmpty(sprite.spriteName))
+				sb.AppendLine("sprite " + name + ": " + sprite.spriteName);
 			if (go.GetComponent<UIButton>() != null)
 				sb.AppendLine("button " + name);
 		}

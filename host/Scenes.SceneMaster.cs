@@ -2,19 +2,21 @@
 // the map generators, landscape, enemies, objectives, spawners and the prefabs the objectives load.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using Apex.WorldGeometry;
 using TeltaVex;
 
 public static partial class Scenes
 {
-	// Every weapon product with its magazine capacity.
-	static readonly string[] weaponMagazines = {
-		"G17:17", "P226:15", "M9:15", "M1911:7", "DE50:7", "G18:33",
-		"AR15:30", "AK47:30", "M1928:50", "MP5:30", "UMP:25",
-		"M4:30", "M14:20", "G11:45", "M2014:30",
-		"M500A:7", "DBL:2", "AA12:20",
-		"M79:1", "AT4:1", "M32:6",
+	// Every weapon product: magazine capacity, projectiles a shot, damage a projectile, accuracy (the aim's
+	// spread), shots a second, and its kind: a automatic, u pump, m reloaded shell by shell, l launcher.
+	static readonly string[] weaponStats = {
+		"G17:17:1:1:0.04:4:", "P226:15:1:1:0.04:4:", "M9:15:1:1:0.04:4:", "M1911:7:1:1.5:0.03:3:", "DE50:7:1:2:0.05:2:", "G18:33:1:1:0.06:15:a",
+		"AR15:30:1:1:0.03:3:", "AK47:30:1:1:0.05:10:a", "M1928:50:1:1:0.06:12:a", "MP5:30:1:1:0.04:13:a", "UMP:25:1:1:0.04:10:a",
+		"M4:30:1:1:0.03:12:a", "M14:20:1:2:0.01:2:", "G11:45:1:1:0.02:10:a", "M2014:30:1:1.5:0.02:10:a",
+		"M500A:7:8:0.5:0.08:1:um", "DBL:2:8:0.5:0.08:2:m", "AA12:20:8:0.5:0.08:5:a",
+		"M79:1:1:0:0.02:1:l", "AT4:1:1:0:0.01:1:l", "M32:6:1:0:0.02:1.5:lm",
 	};
 	static readonly string[] armorProducts = { "KEVLAR", "FULLFACE", "BODYARMORII", "BODYARMORIIIA", "BODYARMORIII", "FLAK" };
 
@@ -87,6 +89,7 @@ public static partial class Scenes
 		}
 		Add<GameManager>(Obj("GameManager")).gameRoots = roots;
 		Add<OffScreenIndicator>(Obj("OffScreenIndicator"));
+		Combat(scene);
 	}
 
 	// A named placeholder outside the scene, as an asset the scripts point at.
@@ -172,7 +175,7 @@ public static partial class Scenes
 
 		// In hand (carried) and slung or holstered (unequipped, shown by WeaponSpawner).
 		GameObject unequipped = Obj("UnequippedWeapons", go);
-		foreach (string entry in weaponMagazines)
+		foreach (string entry in weaponStats)
 		{
 			Weapon carried = MissionWeapon(entry, loadout.carryWeapons.gameObject);
 			carried.muzzleFlash = Obj("MuzzleFlash", carried.gameObject);
@@ -191,15 +194,25 @@ public static partial class Scenes
 		return player;
 	}
 
-	// A weapon of the product ("productId:magazine capacity") under parent.
+	// A weapon of the product (an entry of weaponStats) under parent; its firing sound is named after it.
 	static Weapon MissionWeapon(string entry, GameObject parent)
 	{
 		string[] parts = entry.Split(':');
 		Weapon weapon = Add<Weapon>(Obj(parts[0], parent));
-		weapon.productId = weapon.weaponName = parts[0];
+		weapon.productId = weapon.weaponName = weapon.firingSoundName = parts[0];
 		weapon.itemId = ProductManifest.instance.GetWeaponItemIdOfProdId(parts[0]);
 		weapon.magCapacity = int.Parse(parts[1]);
-		weapon.isPistol = weapon.itemId < 2000;
+		weapon.projectilesPerShot = int.Parse(parts[2]);
+		weapon.damagePerProjectile = float.Parse(parts[3], CultureInfo.InvariantCulture);
+		weapon.accuracy = float.Parse(parts[4], CultureInfo.InvariantCulture);
+		weapon.rateOfFire = float.Parse(parts[5], CultureInfo.InvariantCulture);
+		weapon.isPistol = weapon.isRecoilPistol = weapon.itemId < 2000;
+		weapon.isAutomatic = parts[6].Contains('a');
+		weapon.isPump = parts[6].Contains('u');
+		weapon.isMultiShell = parts[6].Contains('m');
+		weapon.isLauncher = weapon.isRecoilLauncher = parts[6].Contains('l');
+		weapon.isRecoilAutomatic = weapon.isAutomatic && !weapon.isPistol;
+		weapon.isRecoilSingle = !weapon.isAutomatic && !weapon.isPistol && !weapon.isLauncher;
 		return weapon;
 	}
 
@@ -283,7 +296,6 @@ public static partial class Scenes
 	static Enemy MissionEnemy(string name, Vector3 position, bool isBoss, GameObject blood, Material black)
 	{
 		GameObject go = Obj(name, null, "Enemy");
-		go.transform.position = position;
 		Enemy enemy = Add<Enemy>(go);
 		enemy.isBoss = isBoss;
 		enemy.bloodSplatter = blood;
@@ -305,6 +317,9 @@ public static partial class Scenes
 			enemy.ProcessKilled(rifle);
 			enemy.enemyAIFSM.Finish();
 		});
+		EnemyGraph(enemy);
+		// Placed once built, so its parts go with it.
+		go.transform.position = position;
 		return enemy;
 	}
 
@@ -313,10 +328,10 @@ public static partial class Scenes
 	static void Spawners(GameObject explosion)
 	{
 		GameObject weapons = Add<WeaponSpawner>(Obj("WeaponSpawner")).gameObject;
-		foreach (string entry in weaponMagazines)
+		foreach (string entry in weaponStats)
 			MissionWeapon(entry, weapons);
 		for (int i = 0; i < 3; i++)
-			MissionWeapon("AK47:30", weapons);
+			MissionWeapon(Array.Find(weaponStats, e => e.StartsWith("AK47:")), weapons);
 
 		GameObject grenades = Add<GrenadeSpawner>(Obj("GrenadeSpawner")).gameObject;
 		for (int i = 1; i <= 3; i++)
