@@ -62,8 +62,8 @@ public static partial class Scenes
 			MissionEnemy(i < 10 ? "Enemy0" + i : "Enemy" + i, new Vector3(-40 + (i % 6) * 16, 0, -30 + (i / 6) * 20), false, blood, black);
 		scene.boss = MissionEnemy("Boss", new Vector3(0, 0, 30), true, blood, black).gameObject;
 		GameObject hostage = Obj("Hostage");
-		hostage.transform.position = new Vector3(30, 0, 0);
 		Add<VIP>(hostage).character = Obj("Character", hostage);
+		hostage.transform.position = new Vector3(30, 0, 0);
 		scene.hostage = hostage;
 		MissionTargets(scene);
 
