@@ -15,8 +15,16 @@ public static class Commands
 		string line;
 		while (!Engine.quit && (line = input.ReadLine()) != null)
 		{
-			if (!Run(line))
-				break;
+			// A mistyped command is reported and the run goes on.
+			try
+			{
+				if (!Run(line))
+					break;
+			}
+			catch (Exception e)
+			{
+				Debug.LogError((e.InnerException ?? e).Message);
+			}
 		}
 	}
 
