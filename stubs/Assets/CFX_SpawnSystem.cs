@@ -6,14 +6,6 @@ public static class CFX_SpawnSystem
 {
 	static readonly Dictionary<GameObject, List<GameObject>> pools = new Dictionary<GameObject, List<GameObject>>();
 
-	// For the host: makes count inactive instances ahead of use, as the asset's preload list does.
-	public static void PreloadObject(GameObject prefab, int count)
-	{
-		List<GameObject> pool = GetPool(prefab);
-		for (int i = 0; i < count; i++)
-			pool.Add(NewInstance(prefab));
-	}
-
 	// An inactive instance of prefab (a new one when all are in use), activated when activate is true.
 	public static GameObject GetNextObject(GameObject prefab, bool activate)
 	{

@@ -5,7 +5,6 @@ public class UICamera : MonoBehaviour
 {
 	public enum ClickNotification
 	{
-		None,
 		Always,
 		BasedOnDelta,
 	}

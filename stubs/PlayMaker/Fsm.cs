@@ -8,8 +8,6 @@ namespace HutongGames.PlayMaker
 	{
 		// The PlayMakerFSM this machine belongs to.
 		public PlayMakerFSM Owner;
-		// Name of the current state; the graph's actions (attached by the host) set it.
-		public string ActiveStateName;
 		public bool Finished;
 		public string lastEvent;
 		// Every event received, in order.

@@ -7,15 +7,9 @@ namespace HutongGames.PlayMaker
 	{
 		readonly Dictionary<string, FsmFloat> floats = new Dictionary<string, FsmFloat>();
 		readonly Dictionary<string, FsmVector3> vector3s = new Dictionary<string, FsmVector3>();
-		readonly Dictionary<string, FsmBool> bools = new Dictionary<string, FsmBool>();
-		readonly Dictionary<string, FsmInt> ints = new Dictionary<string, FsmInt>();
-		readonly Dictionary<string, FsmString> strings = new Dictionary<string, FsmString>();
 
 		public FsmFloat GetFsmFloat(string name) { return Get(floats, name); }
 		public FsmVector3 GetFsmVector3(string name) { return Get(vector3s, name); }
-		public FsmBool GetFsmBool(string name) { return Get(bools, name); }
-		public FsmInt GetFsmInt(string name) { return Get(ints, name); }
-		public FsmString GetFsmString(string name) { return Get(strings, name); }
 
 		static T Get<T>(Dictionary<string, T> variables, string name) where T : new()
 		{

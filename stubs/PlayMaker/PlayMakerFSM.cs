@@ -9,8 +9,6 @@ public class PlayMakerFSM : MonoBehaviour
 	// The enabled FSMs on active objects, the ones a broadcast reaches.
 	static readonly List<PlayMakerFSM> live = new List<PlayMakerFSM>();
 
-	public string FsmName = "FSM";
-
 	Fsm fsm;
 
 	public Fsm Fsm

@@ -11,12 +11,9 @@ namespace SimpleJSON
 	{
 		// Containers override these; on a value or a missing node a lookup finds nothing and a write does nothing.
 		public virtual JSONNode this[string key] { get { return new JSONMissing(); } set { } }
-		public virtual JSONNode this[int index] { get { return new JSONMissing(); } set { } }
-		public virtual int Count { get { return 0; } }
 		public virtual void Add(string key, JSONNode item) { }
 		public void Add(JSONNode item) { Add(null, item); }
 		public virtual JSONNode Remove(string key) { return null; }
-		public virtual JSONNode Remove(int index) { return null; }
 
 		public virtual string Value { get { return ""; } set { } }
 
@@ -167,23 +164,6 @@ namespace SimpleJSON
 			set { dict[key] = value; }
 		}
 
-		public override JSONNode this[int index]
-		{
-			get
-			{
-				if (index < 0 || index >= dict.Count)
-					return new JSONMissing();
-				return new List<JSONNode>(dict.Values)[index];
-			}
-			set
-			{
-				if (index >= 0 && index < dict.Count)
-					dict[new List<string>(dict.Keys)[index]] = value;
-			}
-		}
-
-		public override int Count { get { return dict.Count; } }
-
 		// Without a key the item goes under a fresh unique one.
 		public override void Add(string key, JSONNode item)
 		{
@@ -199,13 +179,6 @@ namespace SimpleJSON
 				return null;
 			dict.Remove(key);
 			return node;
-		}
-
-		public override JSONNode Remove(int index)
-		{
-			if (index < 0 || index >= dict.Count)
-				return null;
-			return Remove(new List<string>(dict.Keys)[index]);
 		}
 
 		public IEnumerator<KeyValuePair<string, JSONNode>> GetEnumerator()
@@ -237,32 +210,9 @@ namespace SimpleJSON
 	{
 		List<JSONNode> list = new List<JSONNode>();
 
-		public override JSONNode this[int index]
-		{
-			get { return index >= 0 && index < list.Count ? list[index] : new JSONMissing(); }
-			set
-			{
-				if (index >= 0 && index < list.Count)
-					list[index] = value;
-				else
-					list.Add(value);
-			}
-		}
-
-		public override int Count { get { return list.Count; } }
-
 		public override void Add(string key, JSONNode item)
 		{
 			list.Add(item);
-		}
-
-		public override JSONNode Remove(int index)
-		{
-			if (index < 0 || index >= list.Count)
-				return null;
-			JSONNode node = list[index];
-			list.RemoveAt(index);
-			return node;
 		}
 
 		public IEnumerator<JSONNode> GetEnumerator()

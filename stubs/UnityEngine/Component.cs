@@ -1,5 +1,4 @@
 // Stand-in for UnityEngine.Component and UnityEngine.Behaviour: a part of a GameObject, and one that can be enabled.
-using System;
 
 namespace UnityEngine
 {
@@ -9,12 +8,6 @@ namespace UnityEngine
 
 		public GameObject gameObject { get { return go; } }
 		public Transform transform { get { return go != null ? go.transform : null; } }
-
-		public string tag
-		{
-			get { return go.tag; }
-			set { go.tag = value; }
-		}
 
 		public override string name
 		{
@@ -29,18 +22,13 @@ namespace UnityEngine
 		}
 
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return go.GetComponent(type); }
 		public T[] GetComponents<T>() { return go.GetComponents<T>(); }
-		public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return go.GetComponentsInChildren<T>(includeInactive); }
 		public bool CompareTag(string tag) { return go.tag == tag; }
-		public void SendMessage(string methodName) { go.SendMessage(methodName); }
 		public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
 
-		public Renderer renderer { get { return go.renderer; } }
 		public Rigidbody rigidbody { get { return go.rigidbody; } }
-		public Collider collider { get { return go.collider; } }
 
 		// After Instantiate copied the fields: lets a component stop sharing its own collections with the original.
 		internal virtual void AfterClone()

@@ -1,4 +1,4 @@
-// Stand-in for Unity's built-in components and assets (rendering, physics, audio, particles, animation, camera): they hold what callers set and read.
+// Stand-in for Unity's built-in components and assets (rendering, physics, audio, particles, animation): they hold what callers set and read.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -9,26 +9,15 @@ namespace UnityEngine
 		public Material material;
 	}
 
-	public class MeshRenderer : Renderer
-	{
-	}
-
 	public class Material : Object
 	{
-		public Color color = Color.white;
 	}
 
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity;
 		public bool useGravity = true;
-		public bool isKinematic;
 		public RigidbodyConstraints constraints;
-
-		public void AddForce(Vector3 force)
-		{
-			velocity += force;
-		}
 	}
 
 	public class Collider : Component
@@ -41,20 +30,8 @@ namespace UnityEngine
 	{
 	}
 
-	public class SphereCollider : Collider
-	{
-	}
-
 	public class CapsuleCollider : Collider
 	{
-	}
-
-	public enum CollisionFlags
-	{
-		None = 0,
-		Sides = 1,
-		Above = 2,
-		Below = 4
 	}
 
 	// No physics: moves go straight through.
@@ -65,12 +42,6 @@ namespace UnityEngine
 		{
 			transform.position = transform.position + speed * Time.deltaTime;
 			return true;
-		}
-
-		public CollisionFlags Move(Vector3 motion)
-		{
-			transform.position = transform.position + motion;
-			return CollisionFlags.None;
 		}
 	}
 
@@ -83,15 +54,11 @@ namespace UnityEngine
 		}
 
 		public Collider collider { get; private set; }
-		public GameObject gameObject { get { return collider != null ? collider.gameObject : null; } }
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
 	}
 
 	public struct RaycastHit
 	{
 		public Collider collider { get; set; }
-		public Vector3 point { get; set; }
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
 	}
 
 	public class AudioClip : Object
@@ -165,13 +132,6 @@ namespace UnityEngine
 			layerWeights[layerIndex] = weight;
 		}
 
-		// The base layer weighs 1, others 0 until set.
-		public float GetLayerWeight(int layerIndex)
-		{
-			float w;
-			return layerWeights.TryGetValue(layerIndex, out w) ? w : (layerIndex == 0 ? 1f : 0f);
-		}
-
 		public void SetTrigger(string name)
 		{
 			lastTrigger = name;
@@ -180,12 +140,6 @@ namespace UnityEngine
 		public void SetBool(string name, bool value)
 		{
 			bools[name] = value;
-		}
-
-		public bool GetBool(string name)
-		{
-			bool b;
-			return bools.TryGetValue(name, out b) && b;
 		}
 
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
@@ -224,30 +178,6 @@ namespace UnityEngine
 	}
 
 	public class Animation : Behaviour
-	{
-	}
-
-	public class Camera : Behaviour
-	{
-		// The first enabled camera tagged "MainCamera" in the scene.
-		public static Camera main
-		{
-			get
-			{
-				foreach (GameObject go in Engine.objects)
-				{
-					if (go.tag != "MainCamera" || !go.activeInHierarchy)
-						continue;
-					Camera cam = go.GetComponent<Camera>();
-					if (cam != null && cam.enabled)
-						return cam;
-				}
-				return null;
-			}
-		}
-	}
-
-	public class Light : Behaviour
 	{
 	}
 }

@@ -20,20 +20,12 @@ namespace UnityEngine
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
-		internal static readonly List<Invocation> invokes = new List<Invocation>();
 		internal static readonly Dictionary<string, Object> resources = new Dictionary<string, Object>();
 		internal static string pendingLevel;
 		static readonly List<GameObject> prefabs = new List<GameObject>();
 		static readonly List<Object> pendingDestroy = new List<Object>();
 		static readonly List<MonoBehaviour> deferred = new List<MonoBehaviour>();
 		static int buildDepth;
-
-		internal sealed class Invocation
-		{
-			internal MonoBehaviour owner;
-			internal string methodName;
-			internal double time;
-		}
 
 		// Live scene objects (roots and children), in creation order.
 		public static IEnumerable<GameObject> SceneObjects
@@ -104,15 +96,15 @@ namespace UnityEngine
 		// A live scene object by name (inactive too), or by a "Parent/Child" path.
 		public static GameObject FindObject(string name)
 		{
-			return FindByPath(name, false);
+			return FindByPath(name);
 		}
 
-		internal static GameObject FindByPath(string path, bool activeOnly)
+		internal static GameObject FindByPath(string path)
 		{
 			string[] parts = path.Split('/');
 			foreach (GameObject go in objects)
 			{
-				if (go.name != parts[parts.Length - 1] || (activeOnly && !go.activeInHierarchy))
+				if (go.name != parts[parts.Length - 1])
 					continue;
 				Transform t = go.transform;
 				bool match = true;
@@ -147,7 +139,6 @@ namespace UnityEngine
 			prefabs.Clear();
 			behaviours.Clear();
 			coroutines.Clear();
-			invokes.Clear();
 			resources.Clear();
 			pendingDestroy.Clear();
 			deferred.Clear();
@@ -174,7 +165,7 @@ namespace UnityEngine
 
 		// ---------- frames ----------
 
-		// One frame: time, Start, Update, Invoke, coroutines, LateUpdate, end of frame (Destroy, then LoadLevel).
+		// One frame: time, Start, Update, coroutines, LateUpdate, end of frame (Destroy, then LoadLevel).
 		public static void Step()
 		{
 			float dt = frameTime * Time.timeScale;
@@ -200,18 +191,8 @@ namespace UnityEngine
 
 			RunMessage("Update");
 
-			foreach (Invocation inv in invokes.ToArray())
-			{
-				if (inv.time > Time.now + 1e-9)
-					continue;
-				invokes.Remove(inv);
-				if (!inv.owner.destroyed)
-					Call(inv.owner, inv.methodName);
-			}
-
-			ResumeCoroutines(false);
+			ResumeCoroutines();
 			RunMessage("LateUpdate");
-			ResumeCoroutines(true);
 			coroutines.RemoveAll(co => co.done);
 
 			ProcessDestroys();
@@ -268,9 +249,8 @@ namespace UnityEngine
 			}
 			foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
 			{
-				foreach (Type t in new[] { req.m_Type0, req.m_Type1 })
-					if (t != null && go.GetComponent(t) == null)
-						AddComponent(go, t);
+				if (req.m_Type0 != null && go.GetComponent(req.m_Type0) == null)
+					AddComponent(go, req.m_Type0);
 			}
 			return CreateComponent(go, type, true);
 		}
@@ -384,7 +364,6 @@ namespace UnityEngine
 						obj.destroyed = true;
 				}
 			}
-			invokes.RemoveAll(inv => inv.owner.destroyed);
 		}
 
 		// OnDisable for the whole hierarchy, then OnDestroy; then the objects are gone (== null).
@@ -562,19 +541,19 @@ namespace UnityEngine
 				Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
 				return null;
 			}
-			Coroutine co = new Coroutine { owner = owner, methodName = methodName, routine = routine };
+			Coroutine co = new Coroutine { owner = owner, methodName = methodName };
 			co.stack.Push(routine);
 			coroutines.Add(co);
 			Advance(co);
 			return co;
 		}
 
-		internal static Coroutine StartCoroutineByName(MonoBehaviour owner, string methodName, bool hasArg, object arg)
+		internal static Coroutine StartCoroutineByName(MonoBehaviour owner, string methodName)
 		{
 			MethodInfo method = null;
 			foreach (MethodInfo m in Methods(owner.GetType(), methodName))
 			{
-				if (m.GetParameters().Length == (hasArg ? 1 : 0))
+				if (m.GetParameters().Length == 0)
 				{
 					method = m;
 					break;
@@ -588,7 +567,7 @@ namespace UnityEngine
 			IEnumerator routine;
 			try
 			{
-				routine = (IEnumerator)method.Invoke(owner, BindingFlags.DoNotWrapExceptions, null, hasArg ? new[] { arg } : null, null);
+				routine = (IEnumerator)method.Invoke(owner, BindingFlags.DoNotWrapExceptions, null, null, null);
 			}
 			catch (Exception e)
 			{
@@ -654,7 +633,7 @@ namespace UnityEngine
 					Advance(waiting);
 		}
 
-		static void ResumeCoroutines(bool endOfFrame)
+		static void ResumeCoroutines()
 		{
 			foreach (Coroutine co in coroutines.ToArray())
 			{
@@ -665,8 +644,6 @@ namespace UnityEngine
 					co.done = true;
 					continue;
 				}
-				if ((co.wait is WaitForEndOfFrame) != endOfFrame)
-					continue;
 				if (Ready(co))
 					Advance(co);
 			}
@@ -676,8 +653,6 @@ namespace UnityEngine
 		{
 			if (co.wait is Coroutine other)
 				return other.done;
-			if (co.wait is WaitForEndOfFrame)
-				return co.yieldFrame <= Time.frameCount;
 			if (Time.frameCount <= co.yieldFrame)
 				return false;
 			if (co.wait is WaitForSeconds)

@@ -15,10 +15,6 @@ namespace UnityEngine
 		public string tag { get; set; } = "Untagged";
 		public int layer { get; set; }
 
-		public GameObject() : this("New Game Object")
-		{
-		}
-
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -80,13 +76,6 @@ namespace UnityEngine
 			return list.ToArray();
 		}
 
-		// Depth first, this object first; active objects only.
-		public T GetComponentInChildren<T>()
-		{
-			T[] all = GetComponentsInChildren<T>(false);
-			return all.Length > 0 ? all[0] : default(T);
-		}
-
 		public T[] GetComponentsInChildren<T>()
 		{
 			return GetComponentsInChildren<T>(false);
@@ -116,11 +105,6 @@ namespace UnityEngine
 		}
 
 		// Calls every method of that name on this object's scripts; an error if none has one.
-		public void SendMessage(string methodName)
-		{
-			Engine.SendMessage(this, methodName, false, null, true);
-		}
-
 		public void SendMessage(string methodName, object value)
 		{
 			Engine.SendMessage(this, methodName, true, value, true);
@@ -128,8 +112,6 @@ namespace UnityEngine
 
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
-		public Collider collider { get { return GetComponent<Collider>(); } }
-		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
 
 		// Active scene objects only, in creation order.
 		public static GameObject FindWithTag(string tag)
@@ -147,12 +129,6 @@ namespace UnityEngine
 				if (go.tag == tag && go.activeInHierarchy)
 					list.Add(go);
 			return list.ToArray();
-		}
-
-		// By name or "Parent/Child" path; active objects only.
-		public static GameObject Find(string name)
-		{
-			return Engine.FindByPath(name, true);
 		}
 	}
 }

@@ -18,12 +18,7 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine(string methodName)
 		{
-			return Engine.StartCoroutineByName(this, methodName, false, null);
-		}
-
-		public Coroutine StartCoroutine(string methodName, object value)
-		{
-			return Engine.StartCoroutineByName(this, methodName, true, value);
+			return Engine.StartCoroutineByName(this, methodName);
 		}
 
 		public void StopCoroutine(string methodName)
@@ -31,29 +26,6 @@ namespace UnityEngine
 			foreach (Coroutine co in Engine.coroutines)
 				if (co.owner == (object)this && co.methodName == methodName)
 					co.done = true;
-		}
-
-		public void StopCoroutine(IEnumerator routine)
-		{
-			foreach (Coroutine co in Engine.coroutines)
-				if (co.owner == (object)this && co.routine == routine)
-					co.done = true;
-		}
-
-		public void StopAllCoroutines()
-		{
-			Engine.StopCoroutines(this);
-		}
-
-		// Calls the named method after that many seconds of game time.
-		public void Invoke(string methodName, float time)
-		{
-			Engine.invokes.Add(new Engine.Invocation { owner = this, methodName = methodName, time = Time.now + time });
-		}
-
-		public static void print(object message)
-		{
-			Debug.Log(message);
 		}
 	}
 
@@ -66,7 +38,6 @@ namespace UnityEngine
 	{
 		internal MonoBehaviour owner;
 		internal string methodName;
-		internal IEnumerator routine;
 		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal bool done;
 		internal object wait;
@@ -82,9 +53,5 @@ namespace UnityEngine
 		{
 			this.seconds = seconds;
 		}
-	}
-
-	public sealed class WaitForEndOfFrame : YieldInstruction
-	{
 	}
 }

@@ -1,12 +1,10 @@
-// Stand-in for UnityEngine.Object: names, instance ids, Unity's null for destroyed objects, Destroy, DontDestroyOnLoad, Instantiate.
+// Stand-in for UnityEngine.Object: names, Unity's null for destroyed objects, Destroy, DontDestroyOnLoad, Instantiate.
 using System;
 
 namespace UnityEngine
 {
 	public class Object
 	{
-		static int nextId;
-		int id = ++nextId;
 		string objectName = "";
 		// true once Destroy has taken effect: the object then compares equal to null
 		internal bool destroyed;
@@ -15,11 +13,6 @@ namespace UnityEngine
 		{
 			get { return objectName; }
 			set { objectName = value; }
-		}
-
-		public int GetInstanceID()
-		{
-			return id;
 		}
 
 		public override string ToString()
@@ -75,7 +68,6 @@ namespace UnityEngine
 		internal Object CloneAsset()
 		{
 			Object copy = (Object)MemberwiseClone();
-			copy.id = ++nextId;
 			copy.destroyed = false;
 			copy.objectName = objectName + "(Clone)";
 			return copy;

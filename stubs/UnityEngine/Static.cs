@@ -1,7 +1,6 @@
 // Stand-in for Unity's static services: Random, Time, Application, Resources, Debug, Input, Screen, GUI and Gizmos.
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 
 namespace UnityEngine
 {
@@ -20,8 +19,6 @@ namespace UnityEngine
 				rng = new System.Random(value);
 			}
 		}
-
-		public static float value { get { return (float)rng.NextDouble(); } }
 
 		// max excluded; min when max <= min
 		public static int Range(int min, int max)
@@ -42,14 +39,11 @@ namespace UnityEngine
 		internal static double now;
 		internal static double sinceLevelLoad;
 		static float scale = 1f;
-		static readonly Stopwatch clock = Stopwatch.StartNew();
 
 		public static float time { get { return (float)now; } }
 		public static float deltaTime { get; internal set; } = 0.02f;
 		public static float timeSinceLevelLoad { get { return (float)sinceLevelLoad; } }
 		public static int frameCount { get; internal set; }
-		public static float realtimeSinceStartup { get { return (float)clock.Elapsed.TotalSeconds; } }
-		public static float fixedDeltaTime { get; set; } = 0.02f;
 
 		// Scales deltaTime and how fast time advances; 0 pauses.
 		public static float timeScale
@@ -59,22 +53,9 @@ namespace UnityEngine
 		}
 	}
 
-	public enum RuntimePlatform
-	{
-		OSXEditor = 0,
-		OSXPlayer = 1,
-		WindowsPlayer = 2,
-		WindowsEditor = 7,
-		IPhonePlayer = 8,
-		Android = 11,
-		LinuxPlayer = 13
-	}
-
 	public static class Application
 	{
 		public static string loadedLevelName { get; internal set; } = "";
-		public static bool isPlaying { get { return true; } }
-		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 
 		// The level loads at the end of the frame.
 		public static void LoadLevel(string name)
@@ -113,7 +94,6 @@ namespace UnityEngine
 	public enum LogType
 	{
 		Error = 0,
-		Assert = 1,
 		Warning = 2,
 		Log = 3,
 		Exception = 4
@@ -151,12 +131,6 @@ namespace UnityEngine
 	public static class Input
 	{
 		public static bool multiTouchEnabled { get; set; } = true;
-		public static int touchCount { get { return 0; } }
-		public static Vector3 mousePosition { get { return Vector3.zero; } }
-		public static bool GetKey(string name) { return false; }
-		public static bool GetKeyDown(string name) { return false; }
-		public static bool GetMouseButton(int button) { return false; }
-		public static bool GetMouseButtonDown(int button) { return false; }
 	}
 
 	public static class Screen

@@ -46,26 +46,12 @@ namespace UnityEngine
 			set { localRot = (object)parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value; }
 		}
 
-		public Vector3 eulerAngles
-		{
-			get { return rotation.eulerAngles; }
-			set { rotation = Quaternion.Euler(value); }
-		}
-
-		public Vector3 localEulerAngles
-		{
-			get { return localRot.eulerAngles; }
-			set { localRot = Quaternion.Euler(value); }
-		}
-
 		public Vector3 lossyScale
 		{
 			get { return (object)parentT == null ? localScl : Vector3.Scale(parentT.lossyScale, localScl); }
 		}
 
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
 
 		// local point -> world point
 		internal Vector3 TransformPoint(Vector3 p)
@@ -175,29 +161,6 @@ namespace UnityEngine
 		public void Rotate(float xAngle, float yAngle, float zAngle)
 		{
 			localRot = localRot * Quaternion.Euler(xAngle, yAngle, zAngle);
-		}
-
-		public void Rotate(Vector3 eulerAngles)
-		{
-			Rotate(eulerAngles.x, eulerAngles.y, eulerAngles.z);
-		}
-
-		// Moves along the local axes.
-		public void Translate(Vector3 translation)
-		{
-			position = position + rotation * translation;
-		}
-
-		public void LookAt(Vector3 worldPosition)
-		{
-			Vector3 dir = worldPosition - position;
-			if (dir.sqrMagnitude > 1e-10f)
-				rotation = Quaternion.LookRotation(dir, Vector3.up);
-		}
-
-		public void LookAt(Transform target)
-		{
-			LookAt(target.position);
 		}
 
 		public IEnumerator GetEnumerator()

@@ -4,7 +4,6 @@ namespace Apex.Common
 	public struct AttributeMask
 	{
 		public static readonly AttributeMask All = new AttributeMask(-1);
-		public static readonly AttributeMask None = new AttributeMask(0);
 
 		public int value;
 

@@ -7,8 +7,6 @@ namespace Apex.PathFinding
 	{
 		AttributeMask attributes { get; }
 
-		float radius { get; }
-
 		void ConsumePathResult(PathResult result);
 	}
 }

@@ -37,14 +37,6 @@ namespace Apex.PathFinding
 			return _points[index];
 		}
 
-		/// <summary>Removes and returns the front entry.</summary>
-		public IPositioned Pop()
-		{
-			var front = _points[0];
-			_points.RemoveAt(0);
-			return front;
-		}
-
 		public IEnumerator<IPositioned> GetEnumerator()
 		{
 			return _points.GetEnumerator();

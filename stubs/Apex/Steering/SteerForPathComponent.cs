@@ -21,15 +21,6 @@ namespace Apex.Steering.Components
 			}
 		}
 
-		public float radius
-		{
-			get
-			{
-				var unit = GetComponent<UnitComponent>();
-				return unit != null ? unit.radius : 0.5f;
-			}
-		}
-
 		/// <summary>Queues the request with this component as the one that gets the result.</summary>
 		public void RequestPath(IPathRequest request)
 		{

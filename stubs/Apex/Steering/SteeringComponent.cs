@@ -11,11 +11,5 @@ namespace Apex.Steering
 		}
 
 		protected abstract Vector3 GetMovementVector(Vector3 currentVelocity);
-
-		/// <summary>For the host, as Apex's steerable unit would ask: the movement this behaviour wants.</summary>
-		public Vector3 GetMovement(Vector3 currentVelocity)
-		{
-			return GetMovementVector(currentVelocity);
-		}
 	}
 }
