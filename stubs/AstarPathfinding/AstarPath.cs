@@ -8,14 +8,7 @@ public class AstarPath : MonoBehaviour
 {
 	public static AstarPath active;
 
-	// The graph Scan builds when the scene has no Apex GridComponent: every node walkable.
-	// origin is the corner of node (0, 0) with the lowest x and z.
-	public Vector3 origin;
-	public int sizeX = 10;
-	public int sizeZ = 10;
-	public float cellSize = 1f;
-
-	// The scanned graph.
+	// The scanned graph: a snapshot of the scene's Apex grid.
 	private Vector3 _origin;
 	private int _sizeX;
 	private int _sizeZ;
@@ -27,31 +20,21 @@ public class AstarPath : MonoBehaviour
 		active = this;
 	}
 
-	/// <summary>Builds the graph from the scene's Apex grid (its blocked cells too) if there is one, else from the fields.</summary>
+	/// <summary>Builds the graph from the scene's Apex grid, its blocked cells too.</summary>
 	public void Scan()
 	{
 		var grid = GridComponent.FirstGrid();
-		if (grid != null)
-		{
-			_origin = grid.origin;
-			_sizeX = grid.sizeX;
-			_sizeZ = grid.sizeZ;
-			_cellSize = grid.cellSize;
-		}
-		else
-		{
-			_origin = origin;
-			_sizeX = sizeX;
-			_sizeZ = sizeZ;
-			_cellSize = cellSize;
-		}
+		_origin = grid.origin;
+		_sizeX = grid.sizeX;
+		_sizeZ = grid.sizeZ;
+		_cellSize = grid.cellSize;
 
 		_walkable = new bool[_sizeX, _sizeZ];
 		for (int x = 0; x < _sizeX; x++)
 		{
 			for (int z = 0; z < _sizeZ; z++)
 			{
-				_walkable[x, z] = grid == null || grid.GetCell(x, z).walkable;
+				_walkable[x, z] = grid.GetCell(x, z).walkable;
 			}
 		}
 		Debug.Log("AstarPath: scanned " + (_sizeX * _sizeZ) + " nodes");
