@@ -1,5 +1,5 @@
 // The mission's targets as their objectives need them: the boss with its AssassinationObjective and the
-// hostage with its own, each off until the generator places it as the mission's exit; and the graph a
+// hostage with its own (it follows the player), each off until the generator places it as the mission's exit; and the graph a
 // prefab's copies carry.
 using System;
 using UnityEngine;
@@ -14,6 +14,8 @@ public static partial class Scenes
 		Add<KeepAliveObjective>(scene.hostage);
 		Add<ExfilObjective>(scene.hostage);
 		Add<CapsuleCollider>(scene.hostage);
+		// The hostage follows the player, staying behind them.
+		Add<SteerToFollowComponent>(scene.hostage);
 		scene.hostage.SetActive(false);
 	}
 

@@ -162,4 +162,47 @@ public class NavigationTests
 		boss.enemyAIFSM.SendEvent("toDie");
 		Assert.Equal(running, ai.enabled);
 	}
+
+	[Fact]
+	public void TheHostageFollowsThePlayerAndStopsBehindTheirFacing()
+	{
+		StartMission(MissionType.HostageRescue);
+		Transform hostage = SceneManager.instance.hostage.transform;
+		Transform player = Player.instance.transform;
+		MoveTo(player.parent, 10f, 10f);
+		player.Rotate(0f, 90f, 0f);
+
+		Engine.Run(12f);
+		// The goal is 1.1 units behind the player; within 0.1 of it the hostage has arrived and stands.
+		Vector3 goal = player.position - player.forward * 1.1f;
+		Assert.True(Vector3.Distance(hostage.position, goal) <= 0.11f, "hostage at " + hostage.position);
+		Vector3 stood = hostage.position;
+		Engine.Run(1f);
+		Assert.Equal(stood, hostage.position);
+	}
+
+	[Fact]
+	public void TheTestScenesPathfinderFeedsNextNavPointTowardThePlayersLastValidCell()
+	{
+		TestHost.StartTo(TestHost.NewProfile(), "MainMenu");
+		Application.LoadLevel("NavigationTest");
+		TestHost.RunTo("NavigationTest");
+		ManualPathfinderTest pathfinder = Engine.FindObject("Unit").GetComponent<ManualPathfinderTest>();
+		Transform player = FakePlayer.instance.transform;
+		MoveTo(player, -3.2f, -3.7f);
+		Engine.Run(2.5f);
+		Assert.Equal(new Vector3(-3.5f, 0f, -3.5f), NextNavPoint(pathfinder.enemyFSM));
+
+		// The player's cell beside the unit: the next point, and the unit searches there.
+		MoveTo(player, -5.2f, -4.3f);
+		Engine.Run(1.2f);
+		Assert.Equal(new Vector3(-5.5f, 0f, -4.5f), NextNavPoint(pathfinder.walkCompassFSM));
+		Assert.Equal(1000f, pathfinder.enemyFSM.FsmVariables.GetFsmFloat("SearchTimer").Value);
+
+		// Off the grid the last valid cell stays the goal.
+		MoveTo(player, 40f, 0f);
+		Engine.Run(1.2f);
+		Assert.Equal(PlayerLocatorTest.instance.GetLastValidPos(), NextNavPoint(pathfinder.enemyFSM));
+		Assert.Equal(new Vector3(-5.5f, 0f, -4.5f), NextNavPoint(pathfinder.enemyFSM));
+	}
 }
