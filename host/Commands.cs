@@ -46,8 +46,17 @@ public static class Commands
 				Console.Write(Show());
 				break;
 			case "click":
-				Click(Find(words[1]));
+				// No object of that name: the immediate-mode GUI button with that text is pressed.
+				if (!words[1].Contains('#') && Engine.FindObject(words[1]) == null)
+					GUI.pressed = words[1];
+				else
+					Click(Find(words[1]));
 				Engine.Step();
+				if (GUI.pressed != null)
+				{
+					Debug.LogError("No object or GUI button named " + GUI.pressed);
+					GUI.pressed = null;
+				}
 				break;
 			case "set":
 				Set(Find(words[1]), words[2]);
@@ -58,7 +67,11 @@ public static class Commands
 				Engine.Step();
 				break;
 			case "get":
-				Console.WriteLine(words[1] + " = " + (Get(words[1]) ?? "null"));
+				object value = Get(words[1]);
+				// A path is shown by its points' positions.
+				if (value is Apex.PathFinding.Path path)
+					value = string.Join(" ", path.Select(point => point.position));
+				Console.WriteLine(words[1] + " = " + (value ?? "null"));
 				break;
 			case "send":
 				// The physics engine and NGUI's camera only reach what is shown.

@@ -1,8 +1,10 @@
 // The navigation test scene: the shortest scene the code's own test components need. The grid, FakePlayer
 // on the object tagged Player, PlayerLocatorTest, and one unit whose ManualPathfinderTest feeds its FSMs
-// the next point toward the player's last valid cell, with AIPathfinder and TeltaVexEnemy beside it.
+// the next point toward the player's last valid cell, with AIPathfinder and TeltaVexEnemy beside it. The unit and
+// the FakePlayer each steer for a path, replanned when its destination is blocked.
 using UnityEngine;
 using Apex.Debugging;
+using Apex.Steering.Components;
 using Apex.Units;
 using Apex.WorldGeometry;
 
@@ -14,7 +16,10 @@ public static partial class Scenes
 		grid.origin = new Vector3(-10, 0, -10);
 		grid.sizeX = 20;
 		grid.sizeZ = 20;
-		Add<FakePlayer>(Obj("FakePlayer", null, "Player")).transform.position = new Vector3(4, 0, 4);
+		GameObject player = Obj("FakePlayer", null, "Player");
+		Add<FakePlayer>(player).transform.position = new Vector3(4, 0, 4);
+		Add<SteerForPathComponent>(player);
+		Add<SteerForPathPlayerWhenBlocked>(player);
 		Add<PlayerLocatorTest>(Obj("PlayerLocatorTest")).gridComponent = grid;
 
 		GameObject unit = Obj("Unit");
@@ -27,5 +32,7 @@ public static partial class Scenes
 		Add<AIPathfinder>(unit);
 		Add<CharacterController>(unit);
 		Add<TeltaVexEnemy>(unit);
+		Add<SteerForPathComponent>(unit);
+		Add<SteerForPathReplanWhenBlockedTeltaVex>(unit);
 	}
 }

@@ -70,27 +70,29 @@ public class NavigationTests
 	}
 
 	[Theory]
-	[InlineData(typeof(SteerForPathReplanWhenBlockedTeltaVex), 3, 4)]
-	[InlineData(typeof(SteerForPathPlayerWhenBlocked), 3, 4)]
-	[InlineData(typeof(SteerForPathReplanWhenBlockedTeltaVex), 1, 0)]
-	public void ABlockedDestinationIsReplannedToTheNearestWalkableCellWithinReach(Type processorType, int maxCells, int pathLength)
+	[InlineData("Unit", 3, 4, -1.5f)]
+	[InlineData("FakePlayer", 3, 3, 2.5f)]
+	[InlineData("Unit", 1, 0, 0f)]
+	public void ABlockedDestinationIsReplannedToTheNearestWalkableCellWithinReach(string name, int maxCells, int pathLength, float end)
 	{
 		TestHost.StartTo(TestHost.NewProfile(), "MainMenu");
-		new GameObject("Grid").AddComponent<GridComponent>().Block(4.5f, 4.5f, 6.5f, 6.5f);
-		GameObject unit = new GameObject("Unit");
-		MoveTo(unit.transform, 0.5f, 0.5f);
-		SteerForPathComponent steerer = unit.AddComponent<SteerForPathComponent>();
-		Component processor = unit.AddComponent(processorType);
-		processorType.GetField("maxCellDistanceForNewDestination").SetValue(processor, maxCells);
+		Application.LoadLevel("NavigationTest");
+		TestHost.RunTo("NavigationTest");
+		Engine.FindObject("Grid").GetComponent<GridComponent>().Block(-0.5f, -0.5f, 1.5f, 1.5f);
+		GameObject body = Engine.FindObject(name);
+		SteerForPathComponent steerer = body.GetComponent<SteerForPathComponent>();
+		SteerForPathResultProcessorComponent processor = body.GetComponent<SteerForPathResultProcessorComponent>();
+		processor.GetType().GetField("maxCellDistanceForNewDestination").SetValue(processor, maxCells);
 
-		steerer.RequestPath(new BasicPathRequest { from = unit.transform.position, to = new Vector3(5.5f, 0f, 5.5f), preventOffGridNavigation = true });
+		steerer.MoveTo(new Vector3(0.5f, 0f, 0.5f));
 		Engine.Run(0.1f);
 
-		// Within reach: a path over (1, 1) and (2, 2) to (3, 3), the ring-2 cell nearest the unit;
+		// Within reach: a straight diagonal path to the ring-2 cell nearest the body (the Unit
+		// stands at -4.5, the FakePlayer at 4);
 		// out of reach the blocked result reaches the steerer with no path.
 		Assert.Equal(pathLength, steerer.currentPath.count);
 		if (pathLength > 0)
-			Assert.Equal(new Vector3(3.5f, 0f, 3.5f), steerer.currentPath.Last().position);
+			Assert.Equal(new Vector3(end, 0f, end), steerer.currentPath.Last().position);
 	}
 
 	[Fact]

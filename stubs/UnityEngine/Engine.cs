@@ -165,7 +165,7 @@ namespace UnityEngine
 
 		// ---------- frames ----------
 
-		// One frame: time, Start, Update, coroutines, LateUpdate, end of frame (Destroy, then LoadLevel).
+		// One frame: time, Start, Update, coroutines, LateUpdate, OnGUI, end of frame (Destroy, then LoadLevel).
 		public static void Step()
 		{
 			float dt = frameTime * Time.timeScale;
@@ -193,6 +193,7 @@ namespace UnityEngine
 
 			ResumeCoroutines();
 			RunMessage("LateUpdate");
+			RunMessage("OnGUI");
 			coroutines.RemoveAll(co => co.done);
 
 			ProcessDestroys();

@@ -139,12 +139,19 @@ namespace UnityEngine
 		public static int height { get { return 720; } }
 	}
 
-	// Immediate-mode GUI draws nothing here, so no button is ever pressed.
+	// Immediate-mode GUI draws nothing here; the host presses a button by its text.
 	public static class GUI
 	{
+		// Set by the host: the text of the button the finger presses.
+		public static string pressed;
+
+		// True once for the pressed text.
 		public static bool Button(Rect position, string text)
 		{
-			return false;
+			if (text != pressed)
+				return false;
+			pressed = null;
+			return true;
 		}
 	}
 

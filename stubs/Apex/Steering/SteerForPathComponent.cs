@@ -1,4 +1,4 @@
-// Stand-in for Apex's SteerForPathComponent: requests paths for its unit and runs the results through its processors.
+// Stand-in for Apex's SteerForPathComponent: takes move orders and requests paths for its unit and runs the results through its processors.
 using Apex.Common;
 using Apex.PathFinding;
 using Apex.Services;
@@ -19,6 +19,12 @@ namespace Apex.Steering.Components
 				var unit = GetComponent<UnitComponent>();
 				return unit != null ? unit.attributes : AttributeMask.All;
 			}
+		}
+
+		/// <summary>An order to move: a path from the unit's position to that point.</summary>
+		public void MoveTo(Vector3 position)
+		{
+			RequestPath(new BasicPathRequest { from = transform.position, to = position });
 		}
 
 		/// <summary>Queues the request with this component as the one that gets the result.</summary>
