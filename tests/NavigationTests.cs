@@ -40,6 +40,13 @@ public class NavigationTests
 		TestHost.LoadMission(type, TerrainType.Base, Resistance.Light);
 	}
 
+	static void StartNavigationTest()
+	{
+		TestHost.StartTo(TestHost.NewProfile(), "MainMenu");
+		Application.LoadLevel("NavigationTest");
+		TestHost.RunTo("NavigationTest");
+	}
+
 	[Fact]
 	public void NearestWalkableCellIsTheCellItselfElseTheNearestRingsCellNearestTheReference()
 	{
@@ -74,9 +81,7 @@ public class NavigationTests
 	[InlineData("Unit", 1, 0, 0f)]
 	public void ABlockedDestinationIsReplannedToTheNearestWalkableCellWithinReach(string name, int maxCells, int pathLength, float end)
 	{
-		TestHost.StartTo(TestHost.NewProfile(), "MainMenu");
-		Application.LoadLevel("NavigationTest");
-		TestHost.RunTo("NavigationTest");
+		StartNavigationTest();
 		Engine.FindObject("Grid").GetComponent<GridComponent>().Block(-0.5f, -0.5f, 1.5f, 1.5f);
 		GameObject body = Engine.FindObject(name);
 		SteerForPathComponent steerer = body.GetComponent<SteerForPathComponent>();
@@ -185,9 +190,7 @@ public class NavigationTests
 	[Fact]
 	public void TheTestScenesPathfinderFeedsNextNavPointTowardThePlayersLastValidCell()
 	{
-		TestHost.StartTo(TestHost.NewProfile(), "MainMenu");
-		Application.LoadLevel("NavigationTest");
-		TestHost.RunTo("NavigationTest");
+		StartNavigationTest();
 		ManualPathfinderTest pathfinder = Engine.FindObject("Unit").GetComponent<ManualPathfinderTest>();
 		Transform player = FakePlayer.instance.transform;
 		MoveTo(player, -3.2f, -3.7f);
