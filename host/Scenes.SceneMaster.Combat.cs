@@ -196,7 +196,6 @@ public static partial class Scenes
 		});
 		fsm.On("toDie", () => damage.Value = 0f);
 		fsm.On("toShoot", () => {
-			enemy.muzzleFlash.SetActive(true);
 			enemy.ShowMuzzleFlash();
 			flash.ShowMuzzleFlash();
 			enemy.PlaySound("AK47");

@@ -101,6 +101,7 @@ public class AudioManager : MonoBehaviour {
 
 	public static AudioSource PlayCappedSoundAtGameObjectLocation(string soundName, GameObject targetGameObject){
 		
+		AudioSource aSource = null;
 		if(instance == null){
 			
 			return null;
@@ -109,15 +110,13 @@ public class AudioManager : MonoBehaviour {
 
 			AudioClip aClip = SoundManager.LoadFromGroup(soundName);
 			if(aClip != null){
-				AudioSource aSource = SoundManager.PlayCappedSFX(aClip, soundName, SoundManager.GetVolumeSFX(), 1f, targetGameObject.transform.position);
+				aSource = SoundManager.PlayCappedSFX(aClip, soundName, SoundManager.GetVolumeSFX(), 1f, targetGameObject.transform.position);
 				if(aSource != null){
 					aSource.rolloffMode = AudioRolloffMode.Linear;
 					aSource.dopplerLevel = 0.0f;
 				}
 			}else{
-				// This branch runs only when aClip is null, so the null clip is passed on with the
-				// name.
-				AudioSource aSource = SoundManager.PlayCappedSFX(aClip, soundName, SoundManager.GetVolumeSFX(), 1f, targetGameObject.transform.position);
+				aSource = SoundManager.PlayCappedSFX(soundName, soundName, SoundManager.GetVolumeSFX(), 1f, targetGameObject.transform.position);
 				if(aSource != null){
 					aSource.rolloffMode = AudioRolloffMode.Linear;
 					aSource.dopplerLevel = 0.0f;
@@ -125,8 +124,7 @@ public class AudioManager : MonoBehaviour {
 			}
 		}
 		
-		// Always returns null, even when a source was created.
-		return null;
+		return aSource;
 	}
 	
 	public static AudioSource PlayCappedSound(string soundName){

@@ -72,9 +72,10 @@ public class DefenseScenario : MonoBehaviour
         {
           Debug.LogWarning("currEnemey.Getcharacter() is null");
         }
-        
-        // Still runs after the warning, so a missing character throws here.
-        currEnemy.GetCharacter().transform.position = pos;
+        else
+        {
+          currEnemy.GetCharacter().transform.position = pos;
+        }
       }
       else
       {

@@ -180,6 +180,7 @@ public class Enemy : MonoBehaviour
   IEnumerator CoMuzzleFlash()
   {
     isRunning_CoMuzzleFlash = true;
+    muzzleFlash.SetActive(true);
     
     while(timerMuzzleFlash > 0.0)
     {
@@ -232,7 +233,9 @@ public class Enemy : MonoBehaviour
 
   private void OnDisable()
   {
-    // Coroutines stop on disable, so the flag is cleared to let the next flash start one.
+    // Coroutines stop on disable, so the flash is hidden and the flag cleared to let the next
+    // flash start one.
+    muzzleFlash.SetActive(false);
     isRunning_CoMuzzleFlash = false;
   }
   

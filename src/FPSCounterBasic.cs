@@ -71,8 +71,7 @@ public class FPSCounterBasic : MonoBehaviour
 
 	public String GetCurrentFPS(){
 		
-		// Reads the running window, so straight after a reset frames is 0 and this gives NaN;
-		// currentFPS holds the last full window.
-		return (accum/frames).ToString("f2");
+		// The last full window, as the running one may hold no frames yet.
+		return currentFPS.ToString("f2");
 	}
 }

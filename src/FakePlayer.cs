@@ -71,9 +71,8 @@ public class FakePlayer : MonoBehaviour
     
     public float Hit(float damageTaken)
     {
-        // Hits are taken while health is 0 or above, so the hit that reaches exactly 0 still lands
-        // and health can go negative.
-        if (!isInvulnerable && currHitPoints >= 0f)
+        // Hits are taken while health is above 0; the hit that takes it to 0 or below is the last.
+        if (!isInvulnerable && currHitPoints > 0f)
         {
             currHitPoints -= GetModifiedDamage(damageTaken);
             ReportHit();

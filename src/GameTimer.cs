@@ -60,6 +60,7 @@ public class GameTimer : MonoBehaviour {
 			// at -0.5.
 			yield return new WaitForSeconds (1.0f);
 		}
+		isRunning_CoTimer = false;
 
 		// Time-up fires only if the game is still live when the count reaches zero.
 		if(!SceneManager.instance.IsGameOver() && Player.instance.IsAlive()){

@@ -254,8 +254,8 @@ public class InventoryManager : MonoBehaviour {
 			ammoItemIdQuantityHash[itemId] = newQuantity;
 			
 		} catch (System.Collections.Generic.KeyNotFoundException) { // throws error if itemId is not found - add it
-			// An unknown item is stored with the positive count, not its negative.
-			newQuantity = ammoCount;
+			// An unknown item holds none, so it is stored with the negative count.
+			newQuantity = -ammoCount;
 			ammoItemIdQuantityHash.Add(itemId, newQuantity);
 		}
 		

@@ -46,8 +46,9 @@ public class LockObjective : Objective {
 						PlayMakerFSM.BroadcastEvent ("Alert");
 					}
 
-					// Re-entering during a download repeats the message but does not start a
-					// second coroutine.
+					// Re-entering during a download repeats the message and withdraws a cancel
+					// but does not start a second coroutine.
+					isCancelDownload = false;
 					if (!isRunning_CoUnlock) {
 						StartCoroutine(CoUnlock(estimatedUnlockTime));
 					}

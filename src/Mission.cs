@@ -138,8 +138,6 @@ public class Mission : MonoBehaviour
 		resistanceArray = Enum.GetValues(typeof (Resistance));
 		
 		
-		// GetRandomReward only sets timeBonus in some branches, so a value left from an earlier
-		// call can carry over if a later mission hits none of them.
 		timeBonus = 0;
 	}
 	
@@ -512,7 +510,8 @@ public class Mission : MonoBehaviour
 		
 		
 		
-		// Bonus for shorter intense missions
+		// Bonus for shorter intense missions; none above the bands
+		timeBonus = 0;
 		if (missionType == MissionType.Defense)
 		{
 			// no min on defense missions, just max bonus, you cant set it to 2 min

@@ -199,9 +199,8 @@ public class Player : MonoBehaviour
 	/// <param name="damageTaken">Damage taken.</param>
 	public float Hit(float damageTaken) {
 		if (!isInvulnerable) { // invulnerable during scripted vignettes
-			// Damage still applies at exactly 0, so hit points can go negative; this method does
-			// not end the game.
-			if (currHitPoints >= 0.0f) {
+			// Damage applies only above 0; this method does not end the game.
+			if (currHitPoints > 0.0f) {
 				currHitPoints -= GetModifiedDamage(damageTaken);
 				ReportHit();
 			}

@@ -22,6 +22,7 @@ public class SteerToFollowComponent : SteeringComponent {
         
         if (player == null){
             player = GameObject.FindWithTag("Player");
+            if (player == null) return Vector3.zero;
         }
         
         float playerRadius = 0.1f;

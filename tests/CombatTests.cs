@@ -190,6 +190,35 @@ public class CombatTests
 	}
 
 	[Fact]
+	public void ATossWithNoGrenadesLeftGrantsNone()
+	{
+		StartMission();
+		Loadout.GrenadeToss();
+		Assert.Equal(-1, InventoryManager.instance.GetQuantityOfAmmoProductId("Grenade"));
+		Assert.False(Loadout.IsGrenadesRemaining());
+	}
+
+	[Fact]
+	public void AnEnemyShootingBackFlashesEachShotAndPlaysItsSoundAtItsCharacter()
+	{
+		StartMission();
+		Enemy enemy = Enemy("Enemy01");
+		for (int i = 0; i < 2; i++)
+		{
+			enemy.enemyAIFSM.SendEvent("toShoot");
+			Assert.True(enemy.muzzleFlash.activeSelf);
+			Engine.Run(0.5f);
+			Assert.False(enemy.muzzleFlash.activeSelf);
+		}
+
+		// A clip known by its own name, outside the sound groups, plays too.
+		SoundManager.Register("enemyRifle", new AudioClip("AK47single"));
+		AudioSource source = AudioManager.PlayCappedSoundAtGameObjectLocation("AK47single", enemy.GetCharacter());
+		Assert.Equal("AK47single", source.clip.name);
+		Assert.Equal(enemy.GetCharacter().transform.position, source.transform.position);
+	}
+
+	[Fact]
 	public void ALauncherRoundHittingSomethingAtOnceExplodesAtThePlayerAndKillsHim()
 	{
 		StartMission("M79", null, ("99800", 5));

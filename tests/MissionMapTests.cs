@@ -147,6 +147,8 @@ public class MissionMapTests
 				Assert.Equal(defense[m.thisMissionDuration], m.thisTimeBonus);
 			else if (m.thisMissionDuration <= 300)
 				Assert.Equal(other[m.thisMissionDuration], m.thisTimeBonus);
+			else
+				Assert.Equal(0, m.thisTimeBonus);
 		}
 		Assert.True(sabotage > 0);
 	}

@@ -168,6 +168,23 @@ public class ObjectivesTests : IDisposable
 		Engine.Run(start + 90f - Time.time);
 		Assert.Equal("Mission Time Exceeded", Message());
 		AssertResult("SUCCESS");
+		// A timer started after the last one ended runs.
+		GameTimer.instance.StartTimer(5f);
+		Assert.Equal(5f, GameTimer.instance.GetTimeRemaining());
+	}
+
+	[Fact]
+	public void DefenseWarnsOfAnEnemyWithoutACharacterAndPlacesTheRest()
+	{
+		Start(MissionType.Defense, 6, 90);
+		List<Enemy> enemies = EnemiesManager.instance.GetEnemiesList();
+		enemies[0].character = null;
+		enemies[1].GetCharacter().transform.position = Vector3.zero;
+
+		SceneManager.instance.defenseScenario.Init();
+
+		Assert.Contains("currEnemey.Getcharacter() is null", logs);
+		Assert.NotEqual(Vector3.zero, enemies[1].GetCharacter().transform.position);
 	}
 
 	[Theory]

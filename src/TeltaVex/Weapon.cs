@@ -201,10 +201,13 @@ namespace TeltaVex
 		
 
 		/// <summary>
-		/// Disabling stops the coroutine, so the flag is reset or later flashes would never start.
+		/// Disabling stops the coroutine, so the flash is hidden and the flag reset or later flashes would
+		/// never start.
 		/// </summary>
 		void OnDisable()
 		{
+			if (muzzleFlash != null)
+				muzzleFlash.SetActive(false);
 			isRunning_CoMuzzleFlash = false;
 		}
 

@@ -92,6 +92,11 @@ public static class SoundManager
 		return source;
 	}
 
+	public static AudioSource PlayCappedSFX(string clipName, string cappedID, float volume, float pitch, Vector3 location)
+	{
+		return PlayCappedSFX(FindClip(clipName), cappedID, volume, pitch, location);
+	}
+
 	public static void StopSFXObject(GameObject go)
 	{
 		if (go == null)

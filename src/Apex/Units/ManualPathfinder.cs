@@ -51,14 +51,15 @@ namespace Apex.Units
             // one is still running.
             if (!isRunning_CoSeekingFirstWaypoint)
             {
-                StartCoroutine(CoSeekingFirstWaypoint());
+                StartCoroutine("CoSeekingFirstWaypoint");
             }
         }
     
         private void OnDisable()
         {
-            // Unity stops this object's coroutines when it is disabled, so the flag is cleared
-            // here to let OnEnable start a new loop.
+            // Disabling only the component leaves its coroutines running, so the loop is stopped
+            // here and the flag cleared to let OnEnable start a new one.
+            StopCoroutine("CoSeekingFirstWaypoint");
             isRunning_CoSeekingFirstWaypoint = false;
         }
         

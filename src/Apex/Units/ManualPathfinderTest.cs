@@ -47,14 +47,15 @@ namespace Apex.Units
             // Stops a second loop from starting on re-enable while one is still running.
             if (!isRunning_CoSeekingFirstWaypoint)
             {
-                StartCoroutine(CoSeekingFirstWaypoint());
+                StartCoroutine("CoSeekingFirstWaypoint");
             }
         }
     
         private void OnDisable()
         {
-            // Disabling stops this object's coroutines, so the flag is reset to let OnEnable
-            // restart the loop.
+            // Disabling only the component leaves its coroutines running, so the loop is stopped
+            // and the flag reset to let OnEnable restart it.
+            StopCoroutine("CoSeekingFirstWaypoint");
             isRunning_CoSeekingFirstWaypoint = false;
         }
         
