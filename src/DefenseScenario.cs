@@ -58,9 +58,9 @@ public class DefenseScenario : MonoBehaviour
     foreach(Enemy currEnemy in enemiesList)
     {
       float x = Random.Range(5f, 10f);
-      float y = Random.Range(5f, 10f);
+      float z = Random.Range(5f, 10f);
 
-      Vector3 offSet = new Vector3(x, 0, y);
+      Vector3 offSet = new Vector3(x, 0, z);
 
       // Needs at least one object tagged startingPointEnemy; with none, Random.Range returns 0 and
       // indexing the empty array throws.

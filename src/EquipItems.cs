@@ -8,7 +8,7 @@ public class EquipItems : MonoBehaviour
 	
 	InvEquipment invEquipment;
 	
-	int lastSlotId;
+	int slotCount;
 	
 	bool isInitialized = false;
 	
@@ -22,8 +22,8 @@ public class EquipItems : MonoBehaviour
 		}
 	
 		// Six slots, ids 0 to 5. Each id is cast to Slot, and that name is the player data key.
-		lastSlotId = 6;
-		equippedBaseItemsArray = new InvBaseItem[lastSlotId];
+		slotCount = 6;
+		equippedBaseItemsArray = new InvBaseItem[slotCount];
 	}	
 
 	public void Init()
@@ -33,7 +33,7 @@ public class EquipItems : MonoBehaviour
 		if(!isInitialized) {
 			EquipManager.instance.DeactivateAllEquippables();
 				
-			for(int i = 0;i < lastSlotId; i++) {
+			for(int i = 0;i < slotCount; i++) {
 				string productId = (string)DBManager.GetPlayerData(((InvBaseItem.Slot)i).ToString());
 				// A slot with no saved product id stays empty.
 				if(productId != null) {

@@ -266,15 +266,15 @@ public class EquipManager : MonoBehaviour
 
 	private bool isHandsEmpty()
 	{
-		bool b = true;
+		bool isEmpty = true;
 
 		foreach (Equippable e in equippableList) {
 			if (e.equipAttachPoint == EquipAttachPoint.RightHand && e.gameObject.activeSelf) {
-				b = false;
+				isEmpty = false;
 			}
 		}
 
-		return b;
+		return isEmpty;
 	}
 	
 	/// <summary>

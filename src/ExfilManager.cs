@@ -34,13 +34,13 @@ public class ExfilManager : MonoBehaviour
   public void TurnOnRandomExtractionPoint()
   {
     // Needs at least one child ExtractionPoint, or indexing throws.
-    int range = Random.Range(0, extractionPointArray.Length);
-    extractionPointArray[range].gameObject.SetActive(true);
+    int index = Random.Range(0, extractionPointArray.Length);
+    extractionPointArray[index].gameObject.SetActive(true);
     
     // special case for offscreen indicator
     TeltaVex.GameType gameType = TeltaVex.MasterGameManager.instance.GetGameType ();
     if (gameType == TeltaVex.GameType.ShooterTopDown) {
-        TeltaVex.OffScreenIndicator.instance.SetTarget(extractionPointArray[range].gameObject);
+        TeltaVex.OffScreenIndicator.instance.SetTarget(extractionPointArray[index].gameObject);
     }
     // enemies already alerted?
     if(!SceneManager.instance.GetIsAlertStatus()) PlayMakerFSM.BroadcastEvent("Alert");

@@ -87,12 +87,12 @@ public class LandscapeManager : MonoBehaviour {
 
 				//Randomly disable parts of the scenery with 'Village' Tag
 				GameObject [] villageList = GameObject.FindGameObjectsWithTag("Village");
-				foreach (GameObject howeObj in villageList) {
+				foreach (GameObject villageObj in villageList) {
 
 					int outcome = UnityEngine.Random.Range(0,10);
 					if(outcome < 5){
 
-						howeObj.SetActive(false);
+						villageObj.SetActive(false);
 					}
 				}
 			}

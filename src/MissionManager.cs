@@ -118,13 +118,13 @@ public class MissionManager : MonoBehaviour
 			Mission currMission = missionList[i];
 			GameObject currMissionGameObject = currMission.gameObject;
 
-			int deactivateChance = Random.Range(0,10); // 0-9, we are setting it to 40%
+			int activateChance = Random.Range(0,10); // 0-9, we are setting it to 40%
 			
 			// A mission is shown if it is a newbie mission and reputation is below 6, or with a
 			// 40% chance while fewer than 3 are shown, or if it is the last in the list and fewer
 			// than 2 are shown. Newbie missions ignore the cap of 3.
 			if ((Player.instance.GetPlayerReputation() < 6 && currMission.isNewbieMission) || 
-			    ((numMissionsShown < 3 && deactivateChance < 4) || 
+			    ((numMissionsShown < 3 && activateChance < 4) || 
 			    (i > missionList.Count-2 && numMissionsShown < 2))) {
 				
 				// activate

@@ -242,11 +242,11 @@ public class SceneManager : MonoBehaviour
 	public void OrderExfil(float delayTime)
 	{
 		if(!isExfilOrdered && !isRunning_CoOrderExfilAfterDelay) {	
-			string exfilbutterfly = "Get to the Extraction Point";
+			string exfilMessage = "Get to the Extraction Point";
 			if (Player.instance.GetPlayerReputation() <= 10) {
-				exfilbutterfly = "Get to the Extraction Point [blue smoke popped]";
+				exfilMessage = "Get to the Extraction Point [blue smoke popped]";
 			}
-			StartCoroutine(CoOrderExfilAfterDelay(delayTime,exfilbutterfly));
+			StartCoroutine(CoOrderExfilAfterDelay(delayTime,exfilMessage));
 		}
 	}
 

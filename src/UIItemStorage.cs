@@ -60,7 +60,7 @@ public class UIItemStorage : MonoBehaviour {
 		if (!isInitialized) {
 			if (template != null)
 			{
-				int itemId = 0;
+				int slotId = 0;
 
 				equippableList = EquipManager.instance.GetEquippableList();
 
@@ -86,16 +86,16 @@ public class UIItemStorage : MonoBehaviour {
 						slot.storage = this;
 						// The slot id equals the loop index, so uiStorageSlotArray[i] is the slot
 						// that shows list entry i.
-						slot.storageSlotId = itemId;
-						uiStorageSlotArray[itemId] = slot;
+						slot.storageSlotId = slotId;
+						uiStorageSlotArray[slotId] = slot;
 					}
 
 					// determine background size for bounds
 					b.Encapsulate(new Vector3(padding * 2 + spacing - 285, -padding * 2 - (j + 1) * spacing + 280, 0));
 
-					itemId++;
+					slotId++;
 
-					if (itemId >= equippableList.Count) {
+					if (slotId >= equippableList.Count) {
 						// set the scale of the background component
 						if (background != null)	background.transform.localScale = b.size;
 						break;

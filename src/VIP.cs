@@ -50,11 +50,11 @@ public class VIP : MonoBehaviour
 		if(!isFound) {
 			isFound = true;
 			SceneManager.instance.DisplayMessage("Hostage found", 3.5f);
-			string exfilbutterfly = "Get hostage to the Extraction Point";
+			string exfilMessage = "Get hostage to the Extraction Point";
 			if (Player.instance.GetPlayerReputation() <= 10) {
-				exfilbutterfly = "Get hostage to the Extraction Point [blue smoke popped]";
+				exfilMessage = "Get hostage to the Extraction Point [blue smoke popped]";
 			}
-			SceneManager.instance.OrderExfil(3.5f,exfilbutterfly);
+			SceneManager.instance.OrderExfil(3.5f,exfilMessage);
 		}
 	}
 	

@@ -410,10 +410,10 @@ public class WeaponsLoadout : MonoBehaviour {
 		// Wait for the melee animation to finish
 		while (true) {
 
-			AnimatorStateInfo animatorStateInfoLevelAim = animator.GetCurrentAnimatorStateInfo (0);
+			AnimatorStateInfo animatorStateInfoLevelBase = animator.GetCurrentAnimatorStateInfo (0);
 
-			if (animatorStateInfoLevelAim.IsName ("Rifle_Melee") ||
-			    animatorStateInfoLevelAim.IsName ("Pistol_Melee")) {
+			if (animatorStateInfoLevelBase.IsName ("Rifle_Melee") ||
+			    animatorStateInfoLevelBase.IsName ("Pistol_Melee")) {
 
 				// just wait here
 
@@ -502,9 +502,9 @@ public class WeaponsLoadout : MonoBehaviour {
 
 		while (true) {
 
-			AnimatorStateInfo animatorStateInfoLevelAim = animator.GetCurrentAnimatorStateInfo (0);
+			AnimatorStateInfo animatorStateInfoLevelBase = animator.GetCurrentAnimatorStateInfo (0);
 
-			if (animatorStateInfoLevelAim.IsName ("Grenade_Toss")) {
+			if (animatorStateInfoLevelBase.IsName ("Grenade_Toss")) {
 
 				// just wait here
 			} else {
@@ -565,11 +565,11 @@ public class WeaponsLoadout : MonoBehaviour {
 
 		while (true) {
 
-			AnimatorStateInfo animatorStateInfoLevelAim = animator.GetCurrentAnimatorStateInfo (0);
+			AnimatorStateInfo animatorStateInfoLevelBase = animator.GetCurrentAnimatorStateInfo (0);
 
 			// Waits for the single-shot animation to finish, then pauses another 0.1 s before the
 			// pump trigger and sound.
-			if (animatorStateInfoLevelAim.IsName ("Rifle_Shoot_Single")){
+			if (animatorStateInfoLevelBase.IsName ("Rifle_Shoot_Single")){
 
 				// just wait here
 			} else {
