@@ -35,7 +35,7 @@ public class DebugManager : MonoBehaviour
 	public void DisplayMessage(string message)
 	{
 		// Messages accumulate and are never cleared, each ending with ". ".
-		labelDebug.text = (string)labelDebug.text + message + ". ";
+		labelDebug.text = labelDebug.text + message + ". ";
 	}	
 	
 	public static void CancelToMenu()

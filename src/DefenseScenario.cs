@@ -32,7 +32,7 @@ public class DefenseScenario : MonoBehaviour
 
     // Lower reputation gives a longer interval. Reputation 30 gives (150 - 30) / 3 = 40 seconds; 0
     // gives 50 and 120 gives 10, clamped up to 20.
-    resurrectionInterval = Mathf.Clamp((int) (150 - Player.instance.GetPlayerReputation()) / 3, 20, 50);
+    resurrectionInterval = Mathf.Clamp((150 - Player.instance.GetPlayerReputation()) / 3, 20, 50);
     
     // if enemies die they can recycle
     if(!isRunning_CoResurrectionCycle) StartCoroutine(CoResurrectionCycle());

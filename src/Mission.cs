@@ -480,7 +480,7 @@ public class Mission : MonoBehaviour
 		// for reward, the harder the more they get
 		// mult by 1.2 always since the lowest rep is 1,
 		// never goes below mult by  1.2
-		float rewardByReputationRequiredMult = 1.2f + ((float)reputationRequired / 15.0f);
+		float rewardByReputationRequiredMult = 1.2f + (reputationRequired / 15.0f);
 		
 		// pays more depending on the mission type
 		float rewardByTypeMult = 1.0f + ((float)missionType / (float)missionTypeArray.Length);
@@ -489,7 +489,7 @@ public class Mission : MonoBehaviour
 		float rewardByResistanceType = 1.0f + ((float)resistance / (float)resistanceArray.Length);
 			
 		
-		int newReward = (int)((float)reward * rewardByReputationRequiredMult * rewardByTypeMult * rewardByResistanceType);
+		int newReward = (int)(reward * rewardByReputationRequiredMult * rewardByTypeMult * rewardByResistanceType);
 		
 		// Sabotage is actually a quick mission but has a lot of possible rewards, 
 		// tone it down for sibnce it IS quick

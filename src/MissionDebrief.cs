@@ -207,7 +207,7 @@ public class MissionDebrief : MonoBehaviour
 		DBManager.SetPlayerData("MarksmanshipRating", new JSONData((int)careerMarksmanshipRating));
 		
 		// Ratio 0.2 is formatted as "20.0%".
-		careerFormattedPercent = (string.Format("{0:0.0}",careerPercent*(float)100))+"%";
+		careerFormattedPercent = (string.Format("{0:0.0}",careerPercent*100))+"%";
 	}
 	
 	/// <summary>

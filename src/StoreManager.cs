@@ -95,8 +95,7 @@ public class StoreManager : MonoBehaviour {
 		//Get the Dictionary ammo table to get productId
 		foreach(KeyValuePair<string, int> kvp in ProductManifest.instance.GetAmmoProdIdItemIdTable()) 
 		{
-			string productId = kvp.Key.ToString();
-			RefreshIAPItem(productId);
+			RefreshIAPItem(kvp.Key);
 		}	
 	}
 	

@@ -43,7 +43,7 @@ public class UIEquipmentSlot : UIItemSlot
 			UICamera.currentTouch.clickNotification = UICamera.ClickNotification.BasedOnDelta;
 			
 			// Takes the item out of the equipment and refreshes storage to match.
-			mDraggedItem = Replace((InvGameItem)null);
+			mDraggedItem = Replace(null);
 			
 			UIItemStorage.instance.Refresh();
 			

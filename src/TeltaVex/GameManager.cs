@@ -49,7 +49,7 @@ namespace TeltaVex
 				{
 					// Falls back from the full name to the first two underscore parts, then to the
 					// first part. For "A_B_C": "A_B_C", "A_B", "A".
-					string[] subString = fullGameName.ToString().Split('_');
+					string[] subString = fullGameName.Split('_');
 
 					if(subString.Length > 1)
 					{
