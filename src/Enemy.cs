@@ -208,8 +208,7 @@ public class Enemy : MonoBehaviour
     if(isAlive)
     {
       Debug.Log("Enemy headshot!");
-      GameObject splatter;
-      splatter = CFX_SpawnSystem.GetNextObject(bloodSplatter, true);
+      GameObject splatter = CFX_SpawnSystem.GetNextObject(bloodSplatter, true);
       splatter.transform.position = head.transform.position;
 
       PlaySound("headshot");

@@ -83,8 +83,6 @@ public class GameTimer : MonoBehaviour {
 			secondString = "0" + secondString;
 		}
 
-		string timeString = minuteString +":"+ secondString;
-
-		return timeString;
+		return minuteString +":"+ secondString;
 	}
 }

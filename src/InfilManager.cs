@@ -30,8 +30,7 @@ public class InfilManager : MonoBehaviour
   private void SetRandomInfiltrationPoint()
   {
     // Needs at least one child InfiltrationPoint, or indexing throws.
-    int range = Random.Range(0, infiltrationPointArray.Length);
-    startingInfiltrationPoint = infiltrationPointArray[range];
+    startingInfiltrationPoint = infiltrationPointArray[Random.Range(0, infiltrationPointArray.Length)];
   }
   
   public InfiltrationPoint GetStartingInfiltrationPoint()

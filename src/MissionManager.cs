@@ -160,8 +160,7 @@ public class MissionManager : MonoBehaviour
 		// The counter is never reset here, so once it reaches 7, every later call rolls the
 		// 1-in-14 chance.
 		if (adCounter >= 7) {
-			int chance = Random.Range(0,14);
-			if (chance == 0) {
+			if (Random.Range(0,14) == 0) {
 				AdManager.instance.ShowInterstitialAd();
 			}
 		}

@@ -516,12 +516,11 @@ public class Player : MonoBehaviour
 	public void CheckAreaEffectDamage(Vector3 explosionPosition, float killRadius)
 	{
 		if (IsAlive()) {
-			Vector3 sub = transform.position - explosionPosition;
 			// Squared distance, compared with the squared radius, avoids a square root.
-			float distance = sub.sqrMagnitude;
+			float sqrDistance = (transform.position - explosionPosition).sqrMagnitude;
 			// hardcode to radius of 2.0f for tutorial vignette
 			killRadius = 2.0f;
-			if (distance < (killRadius * killRadius)) {
+			if (sqrDistance < (killRadius * killRadius)) {
 				movementFSM.SendEvent("toDie");
 			}
 		}
@@ -534,9 +533,7 @@ public class Player : MonoBehaviour
 	public int GetPlayerEvasiveness()
 	{
 		// clamps the level from 3 to 11 (lowest to hardest)
-		int repLevel = Mathf.Clamp((int)((55f - playerReputation)/5f), 3, 11);
-
-		return repLevel;
+		return Mathf.Clamp((int)((55f - playerReputation)/5f), 3, 11);
 	}
 
 	/// <summary>

@@ -347,8 +347,7 @@ public class WeaponsLoadout : MonoBehaviour {
 		// swaps mid-equip.
 		animator.SetLayerWeight (1, 1.0f);
 
-		int switchWeaponId = sidearm.itemId;
-		SetActiveWeapon (switchWeaponId);
+		SetActiveWeapon (sidearm.itemId);
 		animator.SetBool ("IsPistol", true);
 
 		// Gives the animator time to enter the equip states before polling. If the loop polled at
