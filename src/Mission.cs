@@ -453,7 +453,7 @@ public class Mission : MonoBehaviour
 		
 		// Changes for sub level games
 		// only the first terrain type stays allowed below rep 10
-		if (playerReputation < 10 && terrainType != default(TerrainType))
+		if (playerReputation < 10 && terrainType != TerrainType.TrainingCamp)
 		{
 			terrainType = TerrainType.TrainingCamp;
 		}

@@ -82,7 +82,7 @@ public class MissionLoader : MonoBehaviour
 			briefingText += "Locate the enemy's primary computer terminal and hack into it to download its " +
 							"data. You may need to locate a secondary computer terminal to obtain the necessary " +
 							"encryption key. Afterward, exfil at the designated extraction point.";
-		} else if (MissionManager.instance.GetSavedMissionType() == default(MissionType)) {
+		} else if (MissionManager.instance.GetSavedMissionType() == MissionType.Elimination) {
 			briefingText += "Engage and destroy all enemy combatants in the area. Intel has confirmed that all personnel you " +
 							"encounter will be hostile, so you are weapons free.";
 		}
